@@ -1,0 +1,175 @@
+using SureCheck.Data;
+using SureCheck.WcfService.Helpers;
+using Newtonsoft.Json;
+using SureCheck.Models;
+using System;
+using System.Threading.Tasks;
+using ToolFrameworkPackage;
+using SureCheckServer.Packets;
+using HPI.FrameworkAbstractions;
+using HPI.SystemAbstractions;
+using HPI.Logger.Abstractions;
+using Interfaces;
+using HPI.Frameworks;
+using System.ServiceModel;
+using System.ServiceModel.Web;
+using SureCheckServer;
+
+namespace SureCheck.WcfService
+{
+    public class WcfService
+    {
+        /// <summary>
+        /// Counts retries after the first try, so each service gets at most two tries: fail, wait 2
+        /// s, fail, wait 2 s, give up.
+        /// </summary>
+        private const int numberOfAttempts = 1;
+        private static ServiceHost frameworkHost;
+        private static ServiceHost sessionsHost;
+        private static ServiceHost uiHost;
+
+        #region Public Methods
+        /// <summary>
+        /// Starts the three hosts one after another; a host that still fails is left unopened and
+        /// Start returns without an exception.
+        /// </summary>
+        public static void Start()
+        {
+            TryStartFrameworkService();
+            TryStartSessionsService();
+            TryStartUIService();
+        }
+
+        /// <summary>
+        /// Expects Start to have run first; the host fields are null until then.
+        /// </summary>
+        public static void Stop()
+        {
+            frameworkHost.Close();
+            sessionsHost.Close();
+            uiHost.Close();
+        }
+        #endregion
+
+        #region Private Methods
+        /// <summary>
+        /// Every exception is caught, so after the final try the failure goes unreported.
+        /// </summary>
+        private static void TryStartFrameworkService()
+        {
+            int numberOfTries = 0;
+            while (true)
+            {
+                try
+                {
+                    numberOfTries++;
+                    StartFrameworkService(); 
+                    break;
+                }
+                catch
+                {
+                    // The wait also runs after the last failed try, so a failing service delays
+                    // startup by about 4 seconds.
+                    Task.Delay(2000).Wait();
+                    if (numberOfTries <= numberOfAttempts)
+                        continue;
+                    else
+                        break;
+                }
+            }
+        }
+
+        private static void TryStartUIService()
+        {
+            int numberOfTries = 0;
+            while (true)
+            {
+                try
+                {
+                    numberOfTries++;
+                    StartUIService(); 
+                    break;
+                }
+                catch
+                {
+                    Task.Delay(2000).Wait();
+                    if (numberOfTries <= numberOfAttempts)
+                        continue;
+                    else
+                        break;
+                }
+            }
+        }
+
+        private static void TryStartSessionsService()
+        {
+            int numberOfTries = 0;
+            while (true)
+            {
+                try
+                {
+                    numberOfTries++;
+                    StartSessionsService();
+                    break;
+                }
+                catch
+                {
+                    Task.Delay(2000).Wait();
+                    if (numberOfTries <= numberOfAttempts)
+                        continue;
+                    else
+                        break;
+                }
+            }
+        }
+
+        private static void StartFrameworkService()
+        {
+            frameworkHost = new ServiceHost(typeof(FrameworkService), new Uri("net.pipe://localhost"));
+            frameworkHost.AddServiceEndpoint(typeof(IFrameworkService),
+                                        new NetNamedPipeBinding(),
+                                        "PipeFramework");
+            frameworkHost.Open();
+        }
+
+        private static void StartSessionsService()
+        {
+            sessionsHost = new ServiceHost(typeof(SessionsService), new Uri("net.pipe://localhost"));
+            sessionsHost.AddServiceEndpoint(typeof(ISessionsService),
+                                        new NetNamedPipeBinding(),
+                                        "PipeSessions");
+            sessionsHost.Open();
+        }
+        /// <summary>
+        /// Makes faults carry exception details, adding the debug behavior when the host lacks one
+        /// and switching it on otherwise.
+        /// </summary>
+        private static void SetDebug(ServiceHost host)
+        {
+            var debug = host.Description.Behaviors.Find<System.ServiceModel.Description.ServiceDebugBehavior>();
+            if (debug == null)
+            {
+                host.Description.Behaviors.Add(
+                    new System.ServiceModel.Description.ServiceDebugBehavior {
+                        IncludeExceptionDetailInFaults = true
+                    });
+            }
+            else
+            {
+                if (debug.IncludeExceptionDetailInFaults == false)
+                {
+                    debug.IncludeExceptionDetailInFaults = true;
+                }
+            }
+        }
+        private static void StartUIService()
+        {
+            uiHost = new ServiceHost(typeof(UIService), new Uri("net.pipe://localhost"));
+            uiHost.AddServiceEndpoint(typeof(IUIService),
+                                        new NetNamedPipeBinding(),
+                                        "PipeUI");
+            uiHost.Open();
+        }
+        #endregion
+    }
+}
