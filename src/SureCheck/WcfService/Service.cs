@@ -8,7 +8,6 @@ namespace SureCheck.WcfService
 
     using Newtonsoft.Json;
 
-    using SureCheck.Helpers;
     using SureCheck.Models;
 
     using ToolFrameworkPackage;

@@ -1,16 +1,10 @@
-using SureCheck.Data;
-using SureCheck.WcfService.Helpers;
 using Newtonsoft.Json;
 using SureCheck.Models;
 using System;
 using System.Threading.Tasks;
 using ToolFrameworkPackage;
 using SureCheckServer.Packets;
-using HPI.FrameworkAbstractions;
-using HPI.SystemAbstractions;
-using HPI.Logger.Abstractions;
 using Interfaces;
-using HPI.Frameworks;
 using System.ServiceModel;
 using System.ServiceModel.Web;
 using SureCheckServer;

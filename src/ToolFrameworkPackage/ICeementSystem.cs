@@ -1,0 +1,6 @@
+namespace ToolFrameworkPackage
+{
+    public interface ICeementSystem
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace ToolFrameworkPackage
+{
+    public interface ILogWriter
+    {
+        void WriteLog(IEnumerable<HistoryRecord> records);
+    }
+}

@@ -1,0 +1,7 @@
+namespace ToolFrameworkPackage
+{
+    public class ProductInformation
+    {
+        public string HpProductFamily { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace ToolFrameworkPackage
+{
+    public enum TestTag
+    {
+        None,
+        Stage
+    }
+}

@@ -1,0 +1,8 @@
+namespace ToolFrameworkPackage
+{
+    public enum ToolGroupCategory
+    {
+        Diagnostics,
+        Repair
+    }
+}

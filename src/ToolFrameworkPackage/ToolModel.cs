@@ -1,0 +1,6 @@
+namespace ToolFrameworkPackage
+{
+    public static class ToolModel
+    {
+    }
+}
