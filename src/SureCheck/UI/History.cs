@@ -1,8 +1,11 @@
-// SKELETON: to be written (issue 5)
 using System.Collections.Generic;
 using ToolFrameworkPackage;
+
 namespace SureCheck.UI
 {
+    /// <summary>
+    /// The legacy JSON history file: the records it holds.
+    /// </summary>
     public class History
     {
         public List<HistoryRecord> Records { get; set; }
