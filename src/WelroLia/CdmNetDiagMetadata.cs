@@ -1,0 +1,13 @@
+namespace WelroLia
+{
+    /// <summary>
+    /// The metadata of a network adapter's IRQ or ROM test result: whether the run was cancelled,
+    /// and ToolError, the test's failure code for a failed run and 0 for any other run.
+    /// </summary>
+    public class CdmNetDiagMetadata
+    {
+        public string TestName { get; set; }
+        public bool IsCancelled { get; set; }
+        public uint ToolError { get; set; }
+    }
+}
