@@ -64,6 +64,7 @@ namespace WelroLia
                 new HTMLLogger(ToolFramework.Platform, SystemInfo.Instance, SystemInfo.Instance, ToolFramework.ToolLoader.ToolContextDictionary.Values.Select(s => s.Tool)),
                 new CEEmentLogger(ToolFramework.Platform, SystemInfo.Instance, SystemInfo.Instance, ToolFramework.CSOSession),
                 new TelemetryLogger(ToolFramework.Platform, SystemInfo.Instance, SystemInfo.Instance, ToolFramework.CSOSession),
+                new MonitoringLogger(),
                 new RecordLogger(ToolFramework.Platform, SystemInfo.Instance, SystemInfo.Instance, ToolFramework.CSOSession)
             };
 
