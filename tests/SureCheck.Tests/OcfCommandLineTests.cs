@@ -1,0 +1,56 @@
+using WelroLia;
+using Xunit;
+
+namespace SureCheck.Tests
+{
+    [Collection("CommandLine")]
+    public class OcfCommandLineTests
+    {
+        [Theory]
+        [InlineData("/Source:caller /DiskReadVerifyTest", true, true)]
+        [InlineData("/source:caller /EnableStateData", true, false)]
+        [InlineData("/DiskReadVerifyTest", false, false)]
+        [InlineData("", false, false)]
+        [InlineData("/Source: /DiskReadVerifyTest", false, false)]
+        [InlineData("/Source:caller /DiskReadVerifyTest /Hide", false, false)]
+        [InlineData("/Source:caller /DiskReadVerifyTest /LaunchPoint:x", false, false)]
+        public void OnlyALineWithSourceAndKnownOptionsIsValid(string line, bool valid, bool testsToRun)
+        {
+            OcfCommandLine.Parse(CommandLineTests.Args(line));
+
+            Assert.Equal(valid, OcfCommandLine.Valid);
+            Assert.Equal(testsToRun, OcfCommandLine.TestsToRun);
+        }
+
+        [Theory]
+        [InlineData("/Source:caller /FastSystemTests", false, true)]
+        [InlineData("/FastSystemTests", true, false)]
+        [InlineData("/Source:caller /FastSystemTests /Hide", false, false)]
+        public void OneLineNeverStartsBothRunners(string line, bool standard, bool ocf)
+        {
+            CommandLine.Parse(CommandLineTests.Args(line));
+            OcfCommandLine.Parse(CommandLineTests.Args(line));
+
+            Assert.Equal(standard, CommandLine.TestsToRun);
+            Assert.Equal(ocf, OcfCommandLine.TestsToRun);
+        }
+
+        [Fact]
+        public void ValuesAndCodesAreReadAsGiven()
+        {
+            OcfCommandLine.Parse(CommandLineTests.Args("/SOURCE:Caller /languagecode:pt /CountryCode:BR /SessionID:s-1 /Context:a:b /LaunchPoint:1 /VerboseMode /RomWifiTest"));
+
+            Assert.True(OcfCommandLine.TestsToRun);
+            Assert.Equal("Caller", OcfCommandLine.Source);
+            Assert.Equal("pt", OcfCommandLine.LanguageCode);
+            Assert.Equal("BR", OcfCommandLine.CountryCode);
+            Assert.Equal("s-1", OcfCommandLine.SessionID);
+            Assert.Equal("a:b", OcfCommandLine.Context);
+            Assert.Equal(1, OcfCommandLine.LaunchPoint);
+            Assert.True(OcfCommandLine.VerboseMode);
+            Assert.True(OcfCommandLine.RomWifiTest);
+            Assert.False(OcfCommandLine.EnableStateData);
+            Assert.False(OcfCommandLine.SilentMode);
+        }
+    }
+}
