@@ -276,18 +276,8 @@ namespace HP.OCF.StateData
         public string Third_Status { get; set; }
     }
 
-    public class BatteryData
+    public class BatteryData : BatteryMetaDataModel
     {
-        public string TestName { get; set; }
-        public int DeviceCount { get; set; }
-        public int DevicesSupported { get; set; }
-        public bool IsTestPassed { get; set; }
-        public string Primary_TestresultString { get; set; }
-        public string Primary_Status { get; set; }
-        public string Second_TestresultString { get; set; }
-        public string Second_Status { get; set; }
-        public string Third_TestresultString { get; set; }
-        public string Third_Status { get; set; }
     }
 
     /// <summary>
@@ -300,11 +290,8 @@ namespace HP.OCF.StateData
         public uint ToolError { get; set; }
     }
 
-    public class CPUData
+    public class CPUData : CpuStressResultMetaDataModel
     {
-        public string TestName { get; set; }
-        public bool IsCancelled { get; set; }
-        public uint ToolError { get; set; }
     }
 
     /// <summary>
@@ -317,11 +304,8 @@ namespace HP.OCF.StateData
         public uint ToolError { get; set; }
     }
 
-    public class NetData
+    public class NetData : CdmNetDiagMetadataModel
     {
-        public string TestName { get; set; }
-        public bool IsCancelled { get; set; }
-        public uint ToolError { get; set; }
     }
 
     /// <summary>
@@ -335,12 +319,8 @@ namespace HP.OCF.StateData
         public int DriveIndex { get; set; }
     }
 
-    public class DiskReadData
+    public class DiskReadData : DiskReadMetaDataModel
     {
-        public string TestName { get; set; }
-        public bool IsCancelled { get; set; }
-        public uint ToolError { get; set; }
-        public int DriveIndex { get; set; }
     }
 
     /// <summary>
@@ -353,11 +333,8 @@ namespace HP.OCF.StateData
         public uint ToolError { get; set; }
     }
 
-    public class CdmVideoDiagData
+    public class CdmVideoDiagData : CdmVideoDiagMetadataModel
     {
-        public string TestName { get; set; }
-        public bool IsCancelled { get; set; }
-        public uint ToolError { get; set; }
     }
 
     /// <summary>
@@ -369,10 +346,8 @@ namespace HP.OCF.StateData
         public ACPowerEventArgsModel ACPowerState { get; set; }
     }
 
-    public class AcAdapterData
+    public class AcAdapterData : ACPowerResultMetadataModel
     {
-        public string ACAdapterStatus { get; set; }
-        public ACPowerEventArgsModel ACPowerState { get; set; }
     }
 
     public class ACPowerEventArgsModel
