@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using HPI.Wrappers.IRQTest;
 using Interfaces;
 using Newtonsoft.Json;
@@ -29,11 +30,11 @@ namespace SureCheck.Tests
         }
 
         [Fact]
-        public void DiscoveryBuildsTheGroupsAndTheViewsReuseTheirTools()
+        public async Task DiscoveryBuildsTheGroupsAndTheViewsReuseTheirTools()
         {
             var framework = new ToolFramework(platform, Director.Instance, SystemInfo.Instance);
 
-            Director.Instance.InitializeDiscovery(framework).Wait();
+            await Director.Instance.InitializeDiscovery(framework);
 
             var groups = Director.Instance.ToolGroups().ToList();
             var real = groups.Where(g => !g.IsView).ToList();
@@ -94,13 +95,13 @@ namespace SureCheck.Tests
         }
 
         [Fact]
-        public void SearchPathsLoadTheToolClassesOfTheirAssemblies()
+        public async Task SearchPathsLoadTheToolClassesOfTheirAssemblies()
         {
             var loader = new ToolLoader();
             Directory.CreateDirectory(folder);
             File.Copy(typeof(RecordingTool).Assembly.Location, Path.Combine(folder, "Extra.dll"));
 
-            loader.Load(new[] { folder, Path.Combine(folder, "missing") }).Wait();
+            await loader.Load(new[] { folder, Path.Combine(folder, "missing") });
 
             Assert.Equal(new[] { RecordingTool.ToolId }, loader.ToolContextDictionary.Keys);
         }

@@ -75,6 +75,27 @@ namespace SureCheck.Tests
             Assert.Equal(new DateTime(2017, 10, 24, 13, 55, 36, 234, DateTimeKind.Utc).ToLocalTime(), history.RequestedStart);
         }
 
+        [Fact]
+        public void HistoryRecordsSurviveTheJsonThatTheFrameworkClientReads()
+        {
+            var record = new HistoryRecord2
+            {
+                Id = irq.Id,
+                Result = State.ExecutionFailed,
+                MetaData = Newtonsoft.Json.Linq.JObject.FromObject(new WelroLia.CdmNetDiagMetadata { ToolError = 3 }),
+                MetaDataType = typeof(WelroLia.CdmNetDiagMetadata),
+                SessionData = new SureCheck.WcfService.ContextData.SessionContext { SessionId = "s", LaunchPoint = 1 }
+            };
+
+            var read = Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<HistoryRecord2>>(Newtonsoft.Json.JsonConvert.SerializeObject(new List<HistoryRecord> { record })).Single();
+
+            Assert.Equal(State.ExecutionFailed, read.Result);
+            Assert.Equal(typeof(WelroLia.CdmNetDiagMetadata), read.MetaDataType);
+            Assert.Equal(3u, read.MetaData["ToolError"].ToObject<uint>());
+            Assert.Equal("s", read.SessionData.SessionId);
+            Assert.Equal(1, read.SessionData.LaunchPoint);
+        }
+
         private static SessionModel WaitUntilDone(PipeServerSessions sessions, string id)
         {
             var watch = Stopwatch.StartNew();
