@@ -5,12 +5,12 @@ using Newtonsoft.Json;
 namespace ToolFrameworkPackage
 {
     /// <summary>
-    /// Telemetry events: each goes to the program's event log under the "Telemetry" source, its
+    /// Telemetry events: each goes to the program's telemetry event log under the "Telemetry" source, its
     /// data as one JSON string.
     /// </summary>
     public static class Telemetry
     {
-        private static readonly EventLogger log = new EventLogger("HP Diagnostics");
+        private static readonly EventLogger log = new EventLogger("SureCheck Telemetry");
         private const string source = "Telemetry";
 
         /// <summary>

@@ -157,7 +157,7 @@ namespace SureCheck.Tests
 
         private static IEnumerable<string> Entries(long id, string source)
         {
-            return new EventLog("HP Diagnostics").Entries.Cast<EventLogEntry>()
+            return new EventLog(EventLog.LogNameFromSourceName(source, ".")).Entries.Cast<EventLogEntry>()
                 .Where(e => e.InstanceId == id && e.Source == source)
                 .Select(e => e.ReplacementStrings[0]);
         }
