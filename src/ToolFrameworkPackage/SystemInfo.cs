@@ -26,8 +26,15 @@ namespace ToolFrameworkPackage
         public Version ApplicationVersion { get; } = Assembly.GetExecutingAssembly().GetName().Version;
         public string Language => "English (US)";
 
-        public string SerialNumber { get; private set; } = string.Empty;
-        public string BiosVersion { get; private set; } = string.Empty;
+        private readonly Lazy<string> serialNumber = new Lazy<string>(() => ReadBios("SerialNumber"));
+        private readonly Lazy<string> biosVersion = new Lazy<string>(() => ReadBios("SMBIOSBIOSVersion"));
+
+        /// <summary>
+        /// Read on first use rather than by the scan, because the log folders are named after it
+        /// and some are used before the scan has run. Empty when it cannot be read.
+        /// </summary>
+        public string SerialNumber => serialNumber.Value;
+        public string BiosVersion => biosVersion.Value;
         public List<DiskDrive> HardDrive { get; private set; } = new List<DiskDrive>();
         public IEnumerable<BatteryDevice> Battery { get; private set; } = new List<BatteryDevice>();
         public ProductInformation SystemInformation { get; private set; } = new ProductInformation();
@@ -43,8 +50,8 @@ namespace ToolFrameworkPackage
         }
 
         /// <summary>
-        /// Reads the drives, batteries, product family, serial number and BIOS version through WMI.
-        /// A query that fails leaves its part empty, as on a machine without that part.
+        /// Reads the drives, batteries and product family through WMI. A query that fails leaves its
+        /// part empty, as on a machine without that part.
         /// </summary>
         public Task InitiateHardwareScan()
         {
@@ -61,9 +68,12 @@ namespace ToolFrameworkPackage
                 {
                     HpProductFamily = Read(() => Instances("Win32_ComputerSystem").Select(c => c["SystemFamily"] as string).FirstOrDefault(), null)
                 };
-                SerialNumber = Read(() => Instances("Win32_BIOS").Select(b => b["SerialNumber"] as string).FirstOrDefault(), null) ?? string.Empty;
-                BiosVersion = Read(() => Instances("Win32_BIOS").Select(b => b["SMBIOSBIOSVersion"] as string).FirstOrDefault(), null) ?? string.Empty;
             });
+        }
+
+        private static string ReadBios(string property)
+        {
+            return Read(() => Instances("Win32_BIOS").Select(b => b[property] as string).FirstOrDefault(), null) ?? string.Empty;
         }
 
         private static IEnumerable<ManagementObject> Instances(string className)

@@ -17,7 +17,6 @@ namespace ToolFrameworkPackage
 
         public IPlatform Platform { get; }
         public IDirector Director { get; }
-        public ISystemInfo SystemInfo { get; }
         public ToolLoader ToolLoader { get; } = new ToolLoader();
         public IHistory History { get; set; }
         public string CSOSession { get; } = string.Empty;
@@ -32,7 +31,6 @@ namespace ToolFrameworkPackage
         {
             Platform = platform;
             Director = director;
-            SystemInfo = systemInfo;
         }
 
         /// <summary>

@@ -8,12 +8,10 @@ namespace SureCheckServer.Packets
     public class PipeServerUI
     {
         private readonly IMainWindow window;
-        private readonly IUserInterface userInterface;
 
         public PipeServerUI(IMainWindow window, IUserInterface userInterface)
         {
             this.window = window;
-            this.userInterface = userInterface;
         }
 
         public void ShowUI()
