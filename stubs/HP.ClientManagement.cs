@@ -6,7 +6,13 @@ namespace HP.ClientManagement
 {
     public static class BatteryHealthUpdater
     {
-        public enum Options { LetHPManageMyBatteryCharging, MaximizeMyBatteryHealth, EnableAdaptiveBatteryOptimizer, SetBatteryCareFunctionTo80 }
+        public enum Options
+        {
+            LetHPManageMyBatteryCharging,
+            MaximizeMyBatteryHealth,
+            EnableAdaptiveBatteryOptimizer,
+            SetBatteryCareFunctionTo80
+        }
 
         /// <summary>
         /// Writes the option's name as the Option value of
