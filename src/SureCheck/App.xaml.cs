@@ -30,7 +30,7 @@ namespace SureCheck
       private static SplashScreen splashScreen = new SplashScreen("Resources\\SplashImg.png");
       private static Process current = Process.GetCurrentProcess();
 
-      private static string logName = "HP Diagnostics";
+      internal static string logName = "HP Diagnostics";
       private static string logSource = "Start";
 
       private static WelroLia.UserInterface _userInterface;

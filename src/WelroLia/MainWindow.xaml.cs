@@ -115,7 +115,7 @@ namespace WelroLia
         private void RunButton_Click(object sender, RoutedEventArgs e)
         {
             List<ITool> tools = SelectedTools();
-            if (tools.Any(tool => tool.Id == AcPowerCheckId || tool is HPI.Wrappers.ACPowerCheckCentennial.ACPowerCheckCentennial))
+            if (tools.Any(tool => tool.Id == AcPowerCheckId))
             {
                 userInterface.BatteryCheck();
             }

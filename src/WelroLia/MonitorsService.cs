@@ -8,13 +8,18 @@ using SureCheck.WcfService;
 namespace WelroLia
 {
     /// <summary>
-    /// The two monitoring tasks in the Windows task scheduler, which run this program hidden once a
-    /// day, and the checks the prompt modes make on other running instances.
+    /// The program's tasks in the Windows task scheduler: the two monitoring tasks, which run this
+    /// program hidden once a day, and the two that a notification's OK triggers through its event,
+    /// which open or show the main window. Also the checks the prompt modes make on other running
+    /// instances.
     /// </summary>
     public class MonitorsService
     {
         private const string SmartCheckTaskName = @"SureCheck\SmartCheckTest";
         private const string BatteryStatusTaskName = @"SureCheck\BatteryStatusTest";
+        private const string LaunchUITaskName = @"SureCheck\LaunchUI";
+        private const string ShowUITaskName = @"SureCheck\ShowUI";
+        private const string Daily = "/SC DAILY /ST 12:00";
 
         /// <summary>
         /// Creates each task that the scheduler does not have yet. A task that exists is left as it
@@ -22,8 +27,10 @@ namespace WelroLia
         /// </summary>
         public void CreateTasks()
         {
-            CreateTask(SmartCheckTaskName, "/SmartCheckTest");
-            CreateTask(BatteryStatusTaskName, "/BatteryStatusTest");
+            CreateTask(SmartCheckTaskName, " /hide /SmartCheckTest", Daily);
+            CreateTask(BatteryStatusTaskName, " /hide /BatteryStatusTest", Daily);
+            CreateTask(LaunchUITaskName, " /LaunchUI", OnNotification(421));
+            CreateTask(ShowUITaskName, "", OnNotification(422));
         }
 
         /// <summary>
@@ -71,16 +78,25 @@ namespace WelroLia
         }
 
         /// <summary>
-        /// The task runs this exe with /hide and the test option daily at noon, with the highest
-        /// rights of the user that creates it, since the program needs administrator rights.
+        /// The schedule of a task that starts when the notification window writes this event id
+        /// to the program's event log (421 "Launch UI", 422 "Show UI").
         /// </summary>
-        private static void CreateTask(string name, string option)
+        private static string OnNotification(long eventId)
+        {
+            return "/SC ONEVENT /EC \"" + SureCheck.App.logName + "\" /MO \"*[System[Provider[@Name='Notification'] and EventID=" + eventId + "]]\"";
+        }
+
+        /// <summary>
+        /// The task runs this exe with the options on its schedule, with the highest rights of the
+        /// user that creates it, since the program needs administrator rights.
+        /// </summary>
+        private static void CreateTask(string name, string options, string schedule)
         {
             if (Schtasks("/Query /TN \"" + name + "\"") == 0)
                 return;
 
             string exe = Assembly.GetExecutingAssembly().Location;
-            Schtasks("/Create /TN \"" + name + "\" /TR \"\\\"" + exe + "\\\" /hide " + option + "\" /SC DAILY /ST 12:00 /RL HIGHEST /F");
+            Schtasks("/Create /TN \"" + name + "\" /TR \"\\\"" + exe + "\\\"" + options + "\" " + schedule + " /RL HIGHEST /F");
         }
 
         /// <summary>

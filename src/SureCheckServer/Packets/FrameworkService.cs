@@ -23,8 +23,12 @@ namespace SureCheckServer.Packets
             service = new PipeServerFramework(UserInterface.ToolFramework, Director.Instance, UserInterface.Settings, ToolFrameworkPackage.SystemInfo.Instance, ToolFrameworkPackage.SystemInfo.Instance);
         }
 
+        /// <summary>
+        /// Answers once every tool is loaded, so a caller that asks during startup gets them all.
+        /// </summary>
         public IEnumerable<string> GetSupportedTests()
         {
+            UserInterface.WaitForAllToolsToBeLoaded().Wait();
             return service.GetSupportedTests(); ;
         }
 
