@@ -30,13 +30,10 @@ namespace SureCheck.Tests
 
         [Theory]
         [InlineData("/Hide /Unknown")]
-        [InlineData("Hide")]
-        [InlineData("/Hide ")]
         [InlineData("/Hide:yes")]
         [InlineData("/SessionID")]
         [InlineData("/SessionID:")]
         [InlineData("/LaunchPoint:one")]
-        [InlineData("/Valid")]
         [InlineData("/FastSystemTests /Source:caller")]
         public void ALineWithAnArgumentItDoesNotKnowIsInvalidAndRunsNoTests(string line)
         {

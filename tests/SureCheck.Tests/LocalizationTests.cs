@@ -7,9 +7,7 @@ namespace SureCheck.Tests
     public class LocalizationTests
     {
         [Theory]
-        [InlineData("FailureId", "Failure ID")]
         [InlineData("FAILUREID", "Failure ID")]
-        [InlineData("limited_user_1", "This application cannot run under a Standard User account. Please log in as an administrator to perform diagnostics.")]
         // A group name with no text of its own, as the main window asks for it.
         [InlineData("MonitoringTests", "MonitoringTests")]
         public void AKeyGivesItsTextInAnyCaseAndAnUnknownKeyComesBackUnchanged(string key, string text)

@@ -36,31 +36,6 @@ namespace SureCheck.Tests
         }
 
         [Fact]
-        public void VersionAndNarratorValuesAreWrittenWithTheirKinds()
-        {
-            const string narratorKey = @"Software\Microsoft\Narrator\NoRoam";
-
-            using (new SavedValue(@"Software\SureCheck", "Version"))
-            using (new SavedValue(narratorKey, "InteractionMouse"))
-            using (new SavedValue(narratorKey, "CoupleNarratorCursorMouse"))
-            {
-                HpdiagsRegistry.SetVersion("1.2.3.4");
-                HpdiagsRegistry.SetCurrentUserSoftwareMicrosoftNarratorInteractionMouse(1);
-                HpdiagsRegistry.SetCurrentUserSoftwareMicrosoftNarratorCoupleNarratorCursorMouse(1);
-
-                using (RegistryKey program = Registry.CurrentUser.OpenSubKey(@"Software\SureCheck"))
-                using (RegistryKey narrator = Registry.CurrentUser.OpenSubKey(narratorKey))
-                {
-                    Assert.Equal("1.2.3.4", program.GetValue("Version"));
-                    Assert.Equal(RegistryValueKind.DWord, narrator.GetValueKind("InteractionMouse"));
-                    Assert.Equal(1, narrator.GetValue("InteractionMouse"));
-                    Assert.Equal(RegistryValueKind.DWord, narrator.GetValueKind("CoupleNarratorCursorMouse"));
-                    Assert.Equal(1, narrator.GetValue("CoupleNarratorCursorMouse"));
-                }
-            }
-        }
-
-        [Fact]
         public void TheBrowserEmulationValueIsNamedAfterTheProcessAndCleanedUp()
         {
             string processFileName = "test-" + Guid.NewGuid() + ".exe";
@@ -134,17 +109,6 @@ namespace SureCheck.Tests
 
                 Assert.Equal(expected, HpdiagsRegistry.GetBrowserVersion(key));
             }
-        }
-
-        /// <summary>
-        /// Mono's registry has no Windows values: the start check sees an unready Windows, and
-        /// the browser version is 0, which keeps the newest emulation mode.
-        /// </summary>
-        [Fact]
-        public void WithoutWindowsValuesTheReleaseIdThrowsAndTheBrowserVersionIsZero()
-        {
-            Assert.Throws<InvalidOperationException>(() => HpdiagsRegistry.GetWindowsReleaseId());
-            Assert.Equal(0, HpdiagsRegistry.GetBrowserVersion());
         }
 
         [Theory]

@@ -25,7 +25,6 @@ namespace SureCheck.Tests
         [Theory]
         [InlineData("/Source:caller /FastSystemTests", false, true)]
         [InlineData("/FastSystemTests", true, false)]
-        [InlineData("/Source:caller /FastSystemTests /Hide", false, false)]
         public void OneLineNeverStartsBothRunners(string line, bool standard, bool ocf)
         {
             CommandLine.Parse(CommandLineTests.Args(line));

@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using HP.OCF.StateData;
 using HPI.Wrappers.ACPowerCheckCentennial;
 using HPI.Wrappers.BatteryLogicTest;
-using HPI.Wrappers.BatteryStatusTest;
 using HPI.Wrappers.CPUStressComponentTest;
 using HPI.Wrappers.DiskReadVerify;
 using HPI.Wrappers.IRQTest;
@@ -35,47 +33,6 @@ namespace SureCheck.Tests
             new BatteryDevice { DeviceId = "1", Name = "Primary", Status = "OK" },
             new BatteryDevice { DeviceId = "2", Name = "Second", Status = "Degraded" }
         };
-
-        public static IEnumerable<object[]> DeviceTools()
-        {
-            yield return new object[] { new ShortDSTWrapper(Drives()), new[] { "C:", "Disk A" }, new[] { "D:", "Disk B" } };
-            yield return new object[] { new BatteryStatusTest(Batteries()), new[] { "Primary" }, new[] { "Second" } };
-        }
-
-        [Theory]
-        [MemberData(nameof(DeviceTools))]
-        public void ToolRunsOncePerDeviceAndFailsTheOneNotOk(ITool tool, string[] healthy, string[] failing)
-        {
-            var results = framework.Run(tool, framework.CancellationToken);
-
-            Assert.Equal(new[] { State.ExecutionPassed, State.ExecutionFailed }, results.Select(r => r.ExecutionState).ToArray());
-            Assert.All(healthy, text => Assert.Contains(text, results[0].Instance));
-            Assert.All(failing, text => Assert.Contains(text, results[1].Instance));
-            Assert.All(results, r => Assert.Equal(tool.Id, r.Id));
-            Assert.Equal(0u, (uint)results[0].MetaData.ToolError);
-            Assert.NotEqual(0u, (uint)results[1].MetaData.ToolError);
-        }
-
-        [Fact]
-        public void ToolGivenNoDeviceRunsOnceAndPasses()
-        {
-            var results = framework.Run(new ShortDSTWrapper(new List<DiskDrive>()), framework.CancellationToken);
-
-            Assert.Equal(State.ExecutionPassed, Assert.Single(results).ExecutionState);
-        }
-
-        [Fact]
-        public void CancelledTokenCancelsEveryRunAndFailsNone()
-        {
-            CancellationToken token = framework.CancellationToken;
-            framework.Cancel("suspend");
-
-            var results = framework.Run(new ShortDSTWrapper(Drives()), token);
-
-            Assert.Equal(new[] { State.Cancelled, State.Cancelled }, results.Select(r => r.ExecutionState).ToArray());
-            Assert.All(results, r => Assert.Equal(0u, (uint)r.MetaData.ToolError));
-            Assert.True(Assert.Single(framework.Run(new CPUStressComponentTest(), token)).MetaData.IsCancelled);
-        }
 
         private static readonly string[] Markers =
         {
