@@ -21,12 +21,28 @@ namespace SureCheck.WcfService
 
         static IFrameworkService pipeProxy = pipeFactory.CreateChannel();
 
+        /// <summary>
+        /// A faulted channel fails every later call, so it is aborted and a new one takes its place.
+        /// </summary>
+        static IFrameworkService PipeProxy
+        {
+            get
+            {
+                if (((ICommunicationObject)pipeProxy).State == CommunicationState.Faulted)
+                {
+                    ((ICommunicationObject)pipeProxy).Abort();
+                    pipeProxy = pipeFactory.CreateChannel();
+                }
+                return pipeProxy;
+            }
+        }
+
         /// <summary>Get supported tests</summary>
         /// <returns>test names</returns>
         public static IEnumerable<string> GetSupportedTests()
         {
             // Unlike GetHistory, pipe failures here propagate to the caller.
-            return pipeProxy.GetSupportedTests();
+            return PipeProxy.GetSupportedTests();
         }
 
         /// <summary>Get history</summary>
@@ -45,7 +61,7 @@ namespace SureCheck.WcfService
                 string startTimeString = startTime.ToUniversalTime().ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss'.'fff'Z'");
                 // ToUniversalTime treats a DateTime of Unspecified kind as local time before
                 // converting it.
-                string recordsJson = pipeProxy.GetHistory(startTimeString);
+                string recordsJson = PipeProxy.GetHistory(startTimeString);
                 var records = FromJson<IEnumerable<HistoryRecord2>>(recordsJson);
 
                 return records;

@@ -17,25 +17,41 @@ namespace SureCheck.WcfService
         /// </summary>
         private static ChannelFactory<ISessionsService> pipeFactory = new ChannelFactory<ISessionsService>(new NetNamedPipeBinding(), new EndpointAddress("net.pipe://localhost/PipeSessions"));
         /// <summary>
-        /// One proxy, created at type initialization, serves every call and is never recreated.
+        /// One proxy, created at type initialization, serves every call until it faults.
         /// </summary>
         private static ISessionsService pipeProxy = pipeFactory.CreateChannel();
+
+        /// <summary>
+        /// A faulted channel fails every later call, so it is aborted and a new one takes its place.
+        /// </summary>
+        private static ISessionsService PipeProxy
+        {
+            get
+            {
+                if (((ICommunicationObject)pipeProxy).State == CommunicationState.Faulted)
+                {
+                    ((ICommunicationObject)pipeProxy).Abort();
+                    pipeProxy = pipeFactory.CreateChannel();
+                }
+                return pipeProxy;
+            }
+        }
         #endregion
 
         #region Public Methods
         public static IEnumerable<SessionModel> Get()
         {
-            return pipeProxy.GetSessions(); 
+            return PipeProxy.GetSessions(); 
         }
 
         public static SessionModel Get(string id)
         {
-            return pipeProxy.Get(id);
+            return PipeProxy.Get(id);
         }
 
         public static SessionModel Post(IEnumerable<ToolStatus> tests, string sessionId = null, int launchPoint = 0)
         {
-            return pipeProxy.Post(tests, sessionId, launchPoint);
+            return PipeProxy.Post(tests, sessionId, launchPoint);
         }
         #endregion
     }

@@ -35,13 +35,23 @@ namespace SureCheck.WcfService
         }
 
         /// <summary>
-        /// Expects Start to have run first; the host fields are null until then.
+        /// Expects Start to have run first; the host fields are null until then. A faulted host
+        /// throws on Close, so it is aborted instead and the hosts after it still close.
         /// </summary>
         public static void Stop()
         {
-            frameworkHost.Close();
-            sessionsHost.Close();
-            uiHost.Close();
+            if (frameworkHost.State == CommunicationState.Faulted)
+                frameworkHost.Abort();
+            else
+                frameworkHost.Close();
+            if (sessionsHost.State == CommunicationState.Faulted)
+                sessionsHost.Abort();
+            else
+                sessionsHost.Close();
+            if (uiHost.State == CommunicationState.Faulted)
+                uiHost.Abort();
+            else
+                uiHost.Close();
         }
         #endregion
 
@@ -62,6 +72,8 @@ namespace SureCheck.WcfService
                 }
                 catch
                 {
+                    // A host whose Open threw is aborted, so no faulted host is left behind.
+                    frameworkHost?.Abort();
                     // The wait also runs after the last failed try, so a failing service delays
                     // startup by about 4 seconds.
                     Task.Delay(2000).Wait();
@@ -86,6 +98,7 @@ namespace SureCheck.WcfService
                 }
                 catch
                 {
+                    uiHost?.Abort();
                     Task.Delay(2000).Wait();
                     if (numberOfTries <= numberOfAttempts)
                         continue;
@@ -108,6 +121,7 @@ namespace SureCheck.WcfService
                 }
                 catch
                 {
+                    sessionsHost?.Abort();
                     Task.Delay(2000).Wait();
                     if (numberOfTries <= numberOfAttempts)
                         continue;
