@@ -43,9 +43,7 @@ namespace WelroLia
 
         private void Window_Closing(object sender, CancelEventArgs e)
         {
-            e.Cancel = true;
             Hide();
-            Close();
         }
 
         /// <summary>

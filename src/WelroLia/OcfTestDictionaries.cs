@@ -53,8 +53,8 @@ namespace WelroLia
             {"th-TH","การตรวจสอบแบตเตอรี่" },
             {"tr-TR","Pil Denetimi" },
             {"uk-UA","Перевірка батареї" },
-            {"zh-CN","電池檢查" },
-            {"zh-TW","电池检查" }
+            {"zh-CN","电池检查" },
+            {"zh-TW","電池檢查" }
         };
 
         /// <summary>
@@ -98,8 +98,8 @@ namespace WelroLia
             {"th-TH","การทดสอบไดรฟ์แบบสั้นด้วยตัวเอง" },
             {"tr-TR","Sürücünün Kısa Kendi Kendine Testi" },
             {"uk-UA","Швидка самоперевірка диска" },
-            {"zh-CN","短磁碟機自我測試" },
-            {"zh-TW","驱动器短自检" }
+            {"zh-CN","驱动器短自检" },
+            {"zh-TW","短磁碟機自我測試" }
         };
 
         /// <summary>
@@ -143,8 +143,8 @@ namespace WelroLia
             {"th-TH","การตรวจสอบหน่วยความจำของวิดีโอแบบเร็ว" },
             {"tr-TR","Hızlı Video Belleği Denetimi" },
             {"uk-UA","Прискорена перевірка відеопам’яті" },
-            {"zh-CN","視訊記憶體快速檢查" },
-            {"zh-TW","视频内存快速检查" }
+            {"zh-CN","视频内存快速检查" },
+            {"zh-TW","視訊記憶體快速檢查" }
         }; 
         
         /// <summary>
@@ -187,8 +187,8 @@ namespace WelroLia
             {"th-TH","ตรวจสอบหน่วยความจำวิดีโอแบบขยาย" },
             {"tr-TR","Genişletilmiş Video Belleği Denetimi" },
             {"uk-UA","Розширена перевірка відеопам’яті" },
-            {"zh-CN","視訊延伸記憶體檢查" },
-            {"zh-TW","扩展显存检查" }
+            {"zh-CN","扩展显存检查" },
+            {"zh-TW","視訊延伸記憶體檢查" }
         }; 
         
         /// <summary>
@@ -231,8 +231,8 @@ namespace WelroLia
             {"th-TH","การทดสอบประสิทธิภาพหน่วยประมวลผล" },
             {"tr-TR","CPU Stres Testi" },
             {"uk-UA","Стрес-тест ЦП" },
-            {"zh-CN","CPU 壓力測試" },
-            {"zh-TW","CPU 压力测试" }
+            {"zh-CN","CPU 压力测试" },
+            {"zh-TW","CPU 壓力測試" }
         };
 
         public static Dictionary<string, string> cpuStressComponentTestFastDictionary = new Dictionary<string, string>()
@@ -270,8 +270,8 @@ namespace WelroLia
             {"th-TH","การทดสอบประสิทธิภาพหน่วยประมวลผลอย่างรวดเร็ว" },
             {"tr-TR","Hızlı CPU Stres Testi" },
             {"uk-UA","Швидкий стрес-тест ЦП" },
-            {"zh-CN","快速 CPU 壓力測試" },
-            {"zh-TW","快速 CPU 压力测试" }
+            {"zh-CN","快速 CPU 压力测试" },
+            {"zh-TW","快速 CPU 壓力測試" }
         };
 
         public static Dictionary<string, string> diskReadVerifyDictionary = new Dictionary<string, string>()
@@ -309,8 +309,8 @@ namespace WelroLia
             {"th-TH","การตรวจสอบการอ่านดิสก์" },
             {"tr-TR","Disk Okuma Doğrulaması" },
             {"uk-UA","Перевірка диска на помилки" },
-            {"zh-CN","磁碟讀取驗證" },
-            {"zh-TW","磁盘读取验证" }
+            {"zh-CN","磁盘读取验证" },
+            {"zh-TW","磁碟讀取驗證" }
         };
 
         /// <summary>
@@ -354,8 +354,8 @@ namespace WelroLia
             {"th-TH","การทดสอบ IRQ" },
             {"tr-TR","IRQ Testi" },
             {"uk-UA","Тестування запитів на переривання IRQ" },
-            {"zh-CN","IRQ 測試" },
-            {"zh-TW","IRQ 测试" }
+            {"zh-CN","IRQ 测试" },
+            {"zh-TW","IRQ 測試" }
         };
         public static Dictionary<string, string> romTestDictionary = new Dictionary<string, string>()
         {
@@ -392,8 +392,8 @@ namespace WelroLia
             {"th-TH","ทดสอบหน่วยความจำถาวร" },
             {"tr-TR","ROM Testi" },
             {"uk-UA","Тест ПЗП" },
-            {"zh-CN","ROM 測試" },
-            {"zh-TW","ROM 测试" }
+            {"zh-CN","ROM 测试" },
+            {"zh-TW","ROM 測試" }
         };
 
         /// <summary>
@@ -435,8 +435,8 @@ namespace WelroLia
             {"th-TH","การทดสอบอะแดปเตอร์ AC" },
             {"tr-TR","AC Bağdaştırıcı Sınaması" },
             {"uk-UA","Перевірка адаптера змінного струму" },
-            {"zh-CN","AC 變壓器測試" },
-            {"zh-TW","交流电源适配器测试" }
+            {"zh-CN","交流电源适配器测试" },
+            {"zh-TW","AC 變壓器測試" }
         };
     }
 }

@@ -385,12 +385,12 @@ namespace WelroLia
         }
 
         /// <summary>
-        /// Synchronous despite the name. Indices start at zero for every group, the same numbering
-        /// LogStateDataError uses when it walks the same group.
+        /// Synchronous despite the name. Each group's indices follow those of the groups before it,
+        /// so every action has its own index; LogStateDataError walks a group from its first one.
         /// </summary>
         private static void InitializeTestsAsync(IEnumerable<TestToRun> tests)
         {
-            int actionIdIndex = 0;
+            int actionIdIndex = progressList.Count;
 
             foreach(TestToRun test in tests)
             {
@@ -470,10 +470,10 @@ namespace WelroLia
 
                 var status = session?.Status;
 
-                // Waits until the session holds at least one status per test in the group and
-                // every status has a name. Each known tool is then marked Running at 1 percent
-                // once, and tracking moves to the loop below.
-                if (status != null && status.Statuses != null && status.Statuses.Count >= tests.Count() && 
+                // Waits until the session holds at least one status per posted test and every
+                // status has a name. Each known tool is then marked Running at 1 percent once, and
+                // tracking moves to the loop below.
+                if (status != null && status.Statuses != null && status.Statuses.Count >= applicableTests.Count && 
                     !status.Statuses.Any(s => string.IsNullOrEmpty(s.Name)) )
                 {
                     // As soon as a tool is running, send state data
@@ -618,7 +618,7 @@ namespace WelroLia
             {
                 String hardDriveName = h.DriveLetter + "   ( " + h.Model + " )";
 
-                if (toolStatus.Instances.FirstOrDefault(i => i.Contains(h.Model)) != null)
+                if (stateDataResult.Instances.FirstOrDefault(i => i.Contains(h.Model)) != null)
                 {
                     OcfTestRunner.stateDataHandler.AddActionResult(actionId, actionResultCode, hardDriveName, resultID, null);
                 }
@@ -1143,15 +1143,17 @@ namespace WelroLia
         }
 
         /// <summary>
-        /// Both loops walk tests in the same order from index 0, so each placeholder added in the
-        /// first pass is the action the second pass posts for. A null applicableTests, from a
+        /// Both loops walk tests in the same order from the action of the group's first test, as
+        /// RunTests finds it by Id (index 0 when none was registered), so each placeholder added in
+        /// the first pass is the action the second pass posts for. A null applicableTests, from a
         /// timeout or a failed post, marks every test "Not run"; a list marks tests missing from it
         /// as unknown. Ids are compared as lowercase strings. The overall result is always Fail,
         /// with the given message, at 100.
         /// </summary>
         private static void LogStateDataError(IEnumerable<TestToRun> tests, string message, IEnumerable<TestToRun> applicableTests)
         {
-            int actionIdIndex = 0;
+            int firstActionIdIndex = progressList.FirstOrDefault(x => x.Id == tests.First().Id)?.ActionIdIndex ?? 0;
+            int actionIdIndex = firstActionIdIndex;
 
             foreach (TestToRun test in tests)
             {
@@ -1160,7 +1162,7 @@ namespace WelroLia
                 OcfTestRunner.stateDataHandler.AddActionResult(actionIdIndex++, State.Cancelled.ToString(), test_name, StateData_ResultId.NotRun, null);
             }
 
-            actionIdIndex = 0;
+            actionIdIndex = firstActionIdIndex;
 
             foreach (TestToRun test in tests)
             {
@@ -1197,13 +1199,13 @@ namespace WelroLia
         private static void LogEventWarning(EventLoggerInstanceId instanceId, string message) 
         {
             EventLogger eventLogger = new EventLogger("HP Diagnostics");
-            eventLogger.Information(OcfTestRunner.eventLoggerSource, (long)instanceId, message, string.Join(" ", Environment.GetCommandLineArgs()));
+            eventLogger.Warning(OcfTestRunner.eventLoggerSource, (long)instanceId, message, string.Join(" ", Environment.GetCommandLineArgs()));
         }
 
         private static void LogEventError(EventLoggerInstanceId instanceId, string message)
         {
             EventLogger eventLogger = new EventLogger("HP Diagnostics");
-            eventLogger.Information(OcfTestRunner.eventLoggerSource, (long)instanceId, message, string.Join(" ", Environment.GetCommandLineArgs()));
+            eventLogger.Error(OcfTestRunner.eventLoggerSource, (long)instanceId, message, string.Join(" ", Environment.GetCommandLineArgs()));
         }
 
         /// <summary>

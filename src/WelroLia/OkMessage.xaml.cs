@@ -39,9 +39,7 @@ namespace WelroLia
         private void Window_Closing(object sender, CancelEventArgs e)
         {
             //close event being fired after hiding
-            e.Cancel = true;
             Hide();
-            Close();
         }
     }
 }

@@ -157,12 +157,12 @@ namespace WelroLia
 		static void LogEventError(EventLoggerInstanceId instanceId, string message)
 		{
 			var eventLogger = new EventLogger("IXVEVO Diagnostics");
-			eventLogger.Information(eventLoggerSource, (long)instanceId, message, string.Join(" ", System.Environment.GetCommandLineArgs()));
+			eventLogger.Error(eventLoggerSource, (long)instanceId, message, string.Join(" ", System.Environment.GetCommandLineArgs()));
 		}
 		static void LogEventWarning(EventLoggerInstanceId instanceId, string message)
 		{
 			var eventLogger = new EventLogger("IXVEVO Diagnostics");
-			eventLogger.Information(eventLoggerSource, (long)instanceId, message, string.Join(" ", System.Environment.GetCommandLineArgs()));
+			eventLogger.Warning(eventLoggerSource, (long)instanceId, message, string.Join(" ", System.Environment.GetCommandLineArgs()));
 		}
 
 		static void LogEventInformation(EventLoggerInstanceId instanceId, string message)

@@ -114,20 +114,26 @@ namespace WelroLia
             if (ToolsAreLoaded)
                 return;
 
-            // Waits for the discovery started in the constructor before Director.Tools is read.
-            await DiscoveryTask;
-
-            //Load all the tools on the toolframework
-            await ToolFramework.ToolLoader.Load(ToolFramework.Director.Tools);
-
-            if (Settings.RepairMode)
+            try
             {
-                // Repair: load extra tools
-                await ToolFramework.ToolLoader.Load(Settings.SearchPaths);
+                // Waits for the discovery started in the constructor before Director.Tools is read.
+                await DiscoveryTask;
+
+                //Load all the tools on the toolframework
+                await ToolFramework.ToolLoader.Load(ToolFramework.Director.Tools);
+
+                if (Settings.RepairMode)
+                {
+                    // Repair: load extra tools
+                    await ToolFramework.ToolLoader.Load(Settings.SearchPaths);
+                }
             }
-            // Set only after the regular load and, in repair mode, the extra search paths have
-            // both finished.
-            ToolsAreLoaded = true;
+            finally
+            {
+                // Set once the regular load and, in repair mode, the extra search paths have both
+                // finished, or one of them has thrown, so WaitForAllToolsToBeLoaded always ends.
+                ToolsAreLoaded = true;
+            }
         }
         public static bool SystemIsNotSupported()
         {

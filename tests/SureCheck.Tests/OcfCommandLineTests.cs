@@ -1,3 +1,9 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using ToolFrameworkPackage;
 using WelroLia;
 using Xunit;
 
@@ -50,6 +56,34 @@ namespace SureCheck.Tests
             Assert.True(OcfCommandLine.RomWifiTest);
             Assert.False(OcfCommandLine.EnableStateData);
             Assert.False(OcfCommandLine.SilentMode);
+        }
+
+        /// <summary>
+        /// OcfTestRunner reads the command line and the UI language once, when it is first used,
+        /// so this is the only test that uses it, and it is reached through a lambda that runs
+        /// after the line is parsed.
+        /// </summary>
+        [Fact]
+        public void EachSelectedGroupRegistersItsOwnActionsNamedInTheUserInterfaceLanguage()
+        {
+            string sessionId = Guid.NewGuid().ToString();
+            string stateData = Path.Combine(SystemInfo.Instance.Platform.AppDataPath, sessionId + ".json");
+            CultureInfo culture = CultureInfo.CurrentUICulture;
+            OcfCommandLine.Parse(CommandLineTests.Args("/Source:caller /BatteryTest /AcAdapterTest /EnableStateData /SessionID:" + sessionId));
+            CultureInfo.CurrentUICulture = new CultureInfo("zh-CN");
+            try
+            {
+                Func<bool> agrees = () => OcfTestRunner.OCFUserAgreesToRunThisApplication("SureCheck");
+                Assert.True(agrees());
+
+                var actions = JObject.Parse(File.ReadAllText(stateData))["Actions"];
+                Assert.Equal(new[] { "0:电池检查", "1:交流电源适配器测试" }, actions.Select(a => a["Index"] + ":" + a["Name"]));
+            }
+            finally
+            {
+                CultureInfo.CurrentUICulture = culture;
+                File.Delete(stateData);
+            }
         }
     }
 }

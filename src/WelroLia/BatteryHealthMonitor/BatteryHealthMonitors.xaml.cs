@@ -119,9 +119,7 @@ namespace WelroLia.BatteryHealthMonitor
         }
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            e.Cancel = true;
             this.Hide();
-            this.Close();
         }
     }
 
