@@ -25,12 +25,15 @@ namespace ToolFrameworkPackage
         [JsonIgnore]
         public IEnumerable<HistoryRecord> Records
         {
-            // Every read rewrites ToolName on the stored records themselves, then orders them
-            // newest first.
+            // Every read rewrites ToolName on the stored records themselves, then copies them
+            // newest first, under the lock that LogReading takes to add records.
             get
             {
-                TranslateToolNames(records);
-                return this.records.OrderByDescending(r => r.StartTime);
+                lock (records)
+                {
+                    TranslateToolNames(records);
+                    return this.records.OrderByDescending(r => r.StartTime).ToList();
+                }
             }
         }
 
@@ -106,8 +109,8 @@ namespace ToolFrameworkPackage
 
         public IEnumerable<HistoryRecord> GetRecords(ISessionContext sessionContext)
         {
-            // A null session gives an empty list. An exception, such as an id that is not a GUID,
-            // returns the matches collected so far.
+            // A null session, or a session id that is not a GUID, gives an empty list. A record
+            // whose session id is not a GUID is skipped.
             List<HistoryRecord> lastRecord = new List<HistoryRecord>();
             try
             {
@@ -126,7 +129,7 @@ namespace ToolFrameworkPackage
                         continue;
                     }
 
-                    if(new Guid(record.SessionData.SessionId) == sessionId && record.SessionData.LaunchPoint == sessionContext.LaunchPoint)
+                    if(Guid.TryParse(record.SessionData.SessionId, out Guid recordSessionId) && recordSessionId == sessionId && record.SessionData.LaunchPoint == sessionContext.LaunchPoint)
                     {
                         lastRecord.Add(record);
                     }
@@ -182,9 +185,12 @@ namespace ToolFrameworkPackage
 
             try
             {
-                // The .json.bk backup is read only when reading .json throws, not when .json is
-                // missing.
+                // The .json.bk backup is read when .json is missing or reading it throws.
                 jsonFile = Platform.GetFullLogPath(Cso, ".json");
+                if (!File.Exists(jsonFile))
+                {
+                    jsonFile = Platform.GetFullLogPath(Cso, ".json.bk");
+                }
                 if (File.Exists(jsonFile))
                 {
                     result = FromJson<History>(File.ReadAllText(jsonFile));
@@ -304,7 +310,10 @@ namespace ToolFrameworkPackage
             // This is a deferred query. Each writer's enumeration runs CreateNewRecord again and
             // gets new objects, not the ones added to records.
             var newRecords = results.Select(res => CreateNewRecord(res, session));
-            records.AddRange(newRecords);
+            lock (records)
+            {
+                records.AddRange(newRecords);
+            }
             return newRecords;
         }
 

@@ -234,12 +234,13 @@ namespace ToolFrameworkPackage
             {
                 return;
             }
-            EventLog log = new EventLog(logName);
-
-            //Existing action different
-            if (flowAction != log.OverflowAction)
+            using (EventLog log = new EventLog(logName))
             {
-                log.ModifyOverflowPolicy(flowAction, retentionDays);
+                //Existing action different
+                if (flowAction != log.OverflowAction)
+                {
+                    log.ModifyOverflowPolicy(flowAction, retentionDays);
+                }
             }
         }
         static string AsJson(object o) => JsonConvert.SerializeObject(o);
