@@ -20,22 +20,7 @@ namespace SureCheck.WcfService
        "net.pipe://localhost/PipeFramework"));
 
         static IFrameworkService pipeProxy = pipeFactory.CreateChannel();
-
-        /// <summary>
-        /// A faulted channel fails every later call, so it is aborted and a new one takes its place.
-        /// </summary>
-        static IFrameworkService PipeProxy
-        {
-            get
-            {
-                if (((ICommunicationObject)pipeProxy).State == CommunicationState.Faulted)
-                {
-                    ((ICommunicationObject)pipeProxy).Abort();
-                    pipeProxy = pipeFactory.CreateChannel();
-                }
-                return pipeProxy;
-            }
-        }
+        static IFrameworkService PipeProxy => WcfService.Renewed(ref pipeProxy, pipeFactory);
 
         /// <summary>Get supported tests</summary>
         /// <returns>test names</returns>

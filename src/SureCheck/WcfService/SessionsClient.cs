@@ -20,22 +20,7 @@ namespace SureCheck.WcfService
         /// One proxy, created at type initialization, serves every call until it faults.
         /// </summary>
         private static ISessionsService pipeProxy = pipeFactory.CreateChannel();
-
-        /// <summary>
-        /// A faulted channel fails every later call, so it is aborted and a new one takes its place.
-        /// </summary>
-        private static ISessionsService PipeProxy
-        {
-            get
-            {
-                if (((ICommunicationObject)pipeProxy).State == CommunicationState.Faulted)
-                {
-                    ((ICommunicationObject)pipeProxy).Abort();
-                    pipeProxy = pipeFactory.CreateChannel();
-                }
-                return pipeProxy;
-            }
-        }
+        private static ISessionsService PipeProxy => WcfService.Renewed(ref pipeProxy, pipeFactory);
         #endregion
 
         #region Public Methods

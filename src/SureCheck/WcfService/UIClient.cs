@@ -14,22 +14,7 @@ namespace SureCheck.WcfService
         /// </summary>
         private static ChannelFactory<IUIService> pipeFactory = new ChannelFactory<IUIService>(new NetNamedPipeBinding(), new EndpointAddress("net.pipe://localhost/PipeUI"));
         private static IUIService pipeProxy = pipeFactory.CreateChannel();
-
-        /// <summary>
-        /// A faulted channel fails every later call, so it is aborted and a new one takes its place.
-        /// </summary>
-        private static IUIService PipeProxy
-        {
-            get
-            {
-                if (((ICommunicationObject)pipeProxy).State == CommunicationState.Faulted)
-                {
-                    ((ICommunicationObject)pipeProxy).Abort();
-                    pipeProxy = pipeFactory.CreateChannel();
-                }
-                return pipeProxy;
-            }
-        }
+        private static IUIService PipeProxy => WcfService.Renewed(ref pipeProxy, pipeFactory);
         #endregion
 
         #region Public Methods

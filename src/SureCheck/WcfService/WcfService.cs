@@ -53,6 +53,20 @@ namespace SureCheck.WcfService
             else
                 uiHost.Close();
         }
+
+        /// <summary>
+        /// A client's channel that has faulted fails every later call, so it is aborted and a new
+        /// one from the client's factory takes its place.
+        /// </summary>
+        internal static T Renewed<T>(ref T proxy, ChannelFactory<T> factory)
+        {
+            if (((ICommunicationObject)proxy).State == CommunicationState.Faulted)
+            {
+                ((ICommunicationObject)proxy).Abort();
+                proxy = factory.CreateChannel();
+            }
+            return proxy;
+        }
         #endregion
 
         #region Private Methods
