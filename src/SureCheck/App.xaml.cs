@@ -43,7 +43,7 @@ namespace SureCheck
       {
         // A named semaphore keyed on the process name. createdNew is true only for the first
         // process with that name, and it decides whether this process hosts the UI or forwards
-        // requests to the running one. The shown code never waits on or releases the semaphore.
+        // requests to the running one. Nothing waits on or releases the semaphore.
         singleInstanceWatcher = new Semaphore(0, 1, current.ProcessName, out createdNew);
       }
 
@@ -73,29 +73,29 @@ namespace SureCheck
         else if (CommandLine.BHM1)
         {
           MonitorsService.WaitWhileTestsAreRunning();
-          WelroLia.BatteryHealthMonitor.ManageMyBatteryCharging MMBC = new WelroLia.BatteryHealthMonitor.ManageMyBatteryCharging();
-          MMBC.ShowDialog();
+          WelroLia.BatteryHealthMonitor.ManageMyBatteryCharging manageMyBatteryCharging = new WelroLia.BatteryHealthMonitor.ManageMyBatteryCharging();
+          manageMyBatteryCharging.ShowDialog();
           Environment.Exit(0);
         }
         else if (CommandLine.BHM2)
         {
           MonitorsService.WaitWhileTestsAreRunning();
-          WelroLia.BatteryHealthMonitor.MaximizeMyBatteryCharging UitChg = new WelroLia.BatteryHealthMonitor.MaximizeMyBatteryCharging();
-          UitChg.ShowDialog();
+          WelroLia.BatteryHealthMonitor.MaximizeMyBatteryCharging maximizeMyBatteryCharging = new WelroLia.BatteryHealthMonitor.MaximizeMyBatteryCharging();
+          maximizeMyBatteryCharging.ShowDialog();
           Environment.Exit(0);
         }
         else if (CommandLine.ABO)
         {
           MonitorsService.WaitWhileTestsAreRunning();
-          WelroLia.BatteryHealthMonitor.AdaptiveBatteryOptimizer Abo = new WelroLia.BatteryHealthMonitor.AdaptiveBatteryOptimizer();
-          Abo.ShowDialog();
+          WelroLia.BatteryHealthMonitor.AdaptiveBatteryOptimizer adaptiveBatteryOptimizer = new WelroLia.BatteryHealthMonitor.AdaptiveBatteryOptimizer();
+          adaptiveBatteryOptimizer.ShowDialog();
           Environment.Exit(0);
         }
         else if (CommandLine.BCF)
         {
           MonitorsService.WaitWhileTestsAreRunning();
-          WelroLia.BatteryHealthMonitor.BatteryCareFunction MyHpBcf = new WelroLia.BatteryHealthMonitor.BatteryCareFunction();
-          MyHpBcf.ShowDialog();
+          WelroLia.BatteryHealthMonitor.BatteryCareFunction batteryCareFunction = new WelroLia.BatteryHealthMonitor.BatteryCareFunction();
+          batteryCareFunction.ShowDialog();
           Environment.Exit(0);
         }
 
@@ -196,7 +196,7 @@ namespace SureCheck
 
             if (p != null)
             {
-              CreateSingleInstance(p);
+              BringToForeground(p);
             }
 
             Exit0(3);
@@ -243,7 +243,7 @@ namespace SureCheck
         }
       }
 
-      private static void CreateSingleInstance(Process process)
+      private static void BringToForeground(Process process)
       {
         // MainWindowHandle is zero when the other process has no main window. Both calls then have
         // no effect.
@@ -406,7 +406,7 @@ namespace SureCheck
         }
 
         // A failure to read the release id or to query WMI is reported as a Standard User account.
-        if (!WindowsEnvironmentisReadyToRunApplication())
+        if (!WindowsEnvironmentIsReadyToRunApplication())
         {
           string message = "CymeTor cannot run under a Standard User account. Please login as an administrator to perform diagnostics.";
 
@@ -465,7 +465,7 @@ namespace SureCheck
         }
       }
 
-      private static bool WindowsEnvironmentisReadyToRunApplication()
+      private static bool WindowsEnvironmentIsReadyToRunApplication()
       {
         try
         {

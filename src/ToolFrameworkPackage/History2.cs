@@ -111,12 +111,12 @@ namespace ToolFrameworkPackage
         {
             // A null session, or a session id that is not a GUID, gives an empty list. A record
             // whose session id is not a GUID is skipped.
-            List<HistoryRecord> lastRecord = new List<HistoryRecord>();
+            List<HistoryRecord> sessionRecords = new List<HistoryRecord>();
             try
             {
                 if (sessionContext == null)
                 {
-                    return lastRecord;
+                    return sessionRecords;
                 }
 
                 Guid sessionId = new Guid(sessionContext.SessionId);
@@ -131,7 +131,7 @@ namespace ToolFrameworkPackage
 
                     if(Guid.TryParse(record.SessionData.SessionId, out Guid recordSessionId) && recordSessionId == sessionId && record.SessionData.LaunchPoint == sessionContext.LaunchPoint)
                     {
-                        lastRecord.Add(record);
+                        sessionRecords.Add(record);
                     }
                 }
             }
@@ -139,7 +139,7 @@ namespace ToolFrameworkPackage
             {
 
             }
-            return lastRecord;
+            return sessionRecords;
         }
 
         public IEnumerable<HistoryRecord> GetRecords(DateTime start, DateTime end)
@@ -265,9 +265,9 @@ namespace ToolFrameworkPackage
             }
 
             // With no loaded tools, names stay as stored.
-            var toolDict = Framework?.ToolLoader?.ToolContextDictionary?.Values;
+            var toolContexts = Framework?.ToolLoader?.ToolContextDictionary?.Values;
 
-            if (toolDict == null)
+            if (toolContexts == null)
             {
                 return;
             }
@@ -276,7 +276,7 @@ namespace ToolFrameworkPackage
             {
                 try
                 {
-                    var tool = toolDict.Select(s => s.Tool).Where(t => t.Id == record.Id).FirstOrDefault();
+                    var tool = toolContexts.Select(s => s.Tool).Where(t => t.Id == record.Id).FirstOrDefault();
                     // The current tool name wins. The stored name is kept when no loaded tool has
                     // this Id.
                     record.ToolName = tool?.ToolName ?? record.ToolName;
@@ -359,8 +359,8 @@ namespace ToolFrameworkPackage
                 {
                     // MetaData is assigned before this point, so a missing or out-of-range
                     // ToolError, swallowed below, keeps the metadata but leaves no failure id.
-                    uint ToolError = Convert.ToUInt32(result.MetaData.ToolError);
-                    WarrantyGenerator generator = new WarrantyGenerator(result.Id, ToolError, systemInfo.SerialNumber, null, result.StartTime);
+                    uint toolError = Convert.ToUInt32(result.MetaData.ToolError);
+                    WarrantyGenerator generator = new WarrantyGenerator(result.Id, toolError, systemInfo.SerialNumber, null, result.StartTime);
                     // FailureId and ErrorCode are set only for a valid generator. Otherwise they
                     // stay unset.
                     if (generator.IsValid)

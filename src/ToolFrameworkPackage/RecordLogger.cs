@@ -78,18 +78,18 @@ namespace ToolFrameworkPackage
         {
             try
             {
-                var raw_msg = AsJson(record);
+                var rawMessage = AsJson(record);
                 EventLogger log = new EventLogger(recordLogname);
                 // At 32000 characters or more, the full JSON goes to a file first. The event then
                 // carries the record without its metadata.
-                if (raw_msg.Length >= 32000)
+                if (rawMessage.Length >= 32000)
                 {
-                    SaveHistoryRecord(platform, record, raw_msg, cso);
+                    SaveHistoryRecord(platform, record, rawMessage, cso);
                     //Events are limited in size.
                     //Here we will remove the meta data if we exceed size limits.
                     var metaData = record.MetaData;
                     record.MetaData = null;
-                    raw_msg = AsJson(record);
+                    rawMessage = AsJson(record);
                     // Restores the metadata so the caller's object is unchanged after logging.
                     record.MetaData = metaData;
                     log.Information(recordNotificationSource, 408, "Removed metadata for event " + record.Id.ToString() + " while storing history record");
@@ -97,7 +97,7 @@ namespace ToolFrameworkPackage
 
                 var message = new List<string>
                 {
-                    raw_msg
+                    rawMessage
                 };
                 log.Information(recordSource, 406, message.ToArray());
             }

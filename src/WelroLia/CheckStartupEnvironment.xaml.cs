@@ -17,7 +17,7 @@ namespace WelroLia
             // strings are fetched only when the window is about to show.
             Loaded += (sender, e) =>
             {
-                string hfErrorBtnContent = localizer.GetLocalizedString("Exit"); ;
+                string exitButtonContent = localizer.GetLocalizedString("Exit"); ;
                 switch (typeOfCheck)
                 {
                     case "systemSupportCheck":
@@ -25,7 +25,7 @@ namespace WelroLia
                         {
                             Title = localizer.GetLocalizedString("SystemSupportCheckTitle"),
                             Description = localizer.GetLocalizedString("SystemSupportCheckDesc"),
-                            ButtonContent = hfErrorBtnContent
+                            ButtonContent = exitButtonContent
                         };
                         break;
                     case "ieCheck":
@@ -33,7 +33,7 @@ namespace WelroLia
                         {
                             Title = localizer.GetLocalizedString("ErrorMsg"),
                             Description = localizer.GetLocalizedString("IEVerCheckDesc"),
-                            ButtonContent = hfErrorBtnContent
+                            ButtonContent = exitButtonContent
                         };
                         break;
                     // This case uses fixed English text; only the button label goes through the
@@ -43,7 +43,7 @@ namespace WelroLia
                         {
                             Title = "PC Harwdare Diagnostics Windows",
                             Description = "This application cannot run.",
-                            ButtonContent = hfErrorBtnContent
+                            ButtonContent = exitButtonContent
                         };
                         break;
                     // Any unrecognized typeOfCheck, including null, shows the administrator-rights
@@ -53,7 +53,7 @@ namespace WelroLia
                         {
                             Title = localizer.GetLocalizedString("AdminCheckTitle"),
                             Description = localizer.GetLocalizedString("AdminCheckDesc"),
-                            ButtonContent = hfErrorBtnContent
+                            ButtonContent = exitButtonContent
                         };
                         break;
                 }
@@ -73,13 +73,13 @@ namespace WelroLia
         {
             Loaded += (sender, e) =>
             {
-                string hfErrorBtnContent = localizer.GetLocalizedString("Exit"); ;
+                string exitButtonContent = localizer.GetLocalizedString("Exit"); ;
 
                         this.DataContext = new
                         {
                             Title = localizer.GetLocalizedString(title),
                             Description = localizer.GetLocalizedString(description),
-                            ButtonContent = hfErrorBtnContent
+                            ButtonContent = exitButtonContent
                         };
 
 
@@ -117,7 +117,7 @@ namespace WelroLia
         }
 
 
-        #region ScaleValue Depdency Property
+        #region ScaleValue Dependency Property
         public static readonly DependencyProperty ScaleValueProperty
             = DependencyProperty.Register("ScaleValue", typeof(double), typeof(CheckStartupEnvironment),
                 new UIPropertyMetadata(1.0, new PropertyChangedCallback(OnScaleValueChanged),
@@ -125,17 +125,17 @@ namespace WelroLia
 
         private static object OnCoerceScaleValue(DependencyObject o, object value)
         {
-            CheckStartupEnvironment cv = o as CheckStartupEnvironment;
-            if (cv != null)
-                return cv.OnCoerceScaleValue((double)value);
+            CheckStartupEnvironment checkStartupEnvironment = o as CheckStartupEnvironment;
+            if (checkStartupEnvironment != null)
+                return checkStartupEnvironment.OnCoerceScaleValue((double)value);
             else return value;
         }
         
         private static void OnScaleValueChanged(DependencyObject o, DependencyPropertyChangedEventArgs e)
         {
-            CheckStartupEnvironment cv = o as CheckStartupEnvironment;
-            if (cv != null)
-                cv.OnScaleValueChanged((double)e.OldValue, (double)e.NewValue);
+            CheckStartupEnvironment checkStartupEnvironment = o as CheckStartupEnvironment;
+            if (checkStartupEnvironment != null)
+                checkStartupEnvironment.OnScaleValueChanged((double)e.OldValue, (double)e.NewValue);
         }
 
         /// <summary>

@@ -344,8 +344,8 @@ namespace WelroLia
 
 
             // Group 14 = Fast System Tests
-            var SystemTestItemGroups = tg.Where(tgroups => !tgroups.IsView).SelectMany(tgroups => tgroups.Tools);
-            // SystemTestItemGroups is a deferred query over tg, re-evaluated by each Where below.
+            var systemTestTools = tg.Where(tgroups => !tgroups.IsView).SelectMany(tgroups => tgroups.Tools);
+            // systemTestTools is a deferred query over tg, re-evaluated by each Where below.
             // The view groups must be added after every real group, and the !IsView filter keeps
             // this group out of the Extended lookup. Entries are the same instances held by the
             // real groups. FirstOrDefault puts null into the list when no tool of that type
@@ -356,16 +356,16 @@ namespace WelroLia
                 IsView=true,
                 Tools = new List<ITool>
                 {
-                    SystemTestItemGroups.Where(t => t is AudioToneTest).FirstOrDefault(),
-                    SystemTestItemGroups.Where(t => t is DisplayTest).FirstOrDefault(),
-                    SystemTestItemGroups.Where(t => t is DSTWrapper).FirstOrDefault(),
-                    SystemTestItemGroups.Where(t => t is PointerTest).FirstOrDefault(),
-                    SystemTestItemGroups.Where(t => t is DiskReadVerify).FirstOrDefault(),
-                    SystemTestItemGroups.Where(t => t is IRQTest).FirstOrDefault(),
-                    SystemTestItemGroups.Where(t => t is WifiIRQTest).FirstOrDefault(),
-                    SystemTestItemGroups.Where(t => t is LongKeyboardTest).FirstOrDefault(),
-                    SystemTestItemGroups.Where(t => t is DragAndDropTest).FirstOrDefault(),
-                    SystemTestItemGroups.Where(t => t is WebcamTest).FirstOrDefault()
+                    systemTestTools.Where(t => t is AudioToneTest).FirstOrDefault(),
+                    systemTestTools.Where(t => t is DisplayTest).FirstOrDefault(),
+                    systemTestTools.Where(t => t is DSTWrapper).FirstOrDefault(),
+                    systemTestTools.Where(t => t is PointerTest).FirstOrDefault(),
+                    systemTestTools.Where(t => t is DiskReadVerify).FirstOrDefault(),
+                    systemTestTools.Where(t => t is IRQTest).FirstOrDefault(),
+                    systemTestTools.Where(t => t is WifiIRQTest).FirstOrDefault(),
+                    systemTestTools.Where(t => t is LongKeyboardTest).FirstOrDefault(),
+                    systemTestTools.Where(t => t is DragAndDropTest).FirstOrDefault(),
+                    systemTestTools.Where(t => t is WebcamTest).FirstOrDefault()
                 }
             });
 
@@ -376,22 +376,22 @@ namespace WelroLia
                 IsView=true,
                 Tools = new List<ITool>
                 {
-                    SystemTestItemGroups.Where(t => t is AudioToneTest).FirstOrDefault(),
-                    SystemTestItemGroups.Where(t => t is DisplayTest).FirstOrDefault(),
-                    SystemTestItemGroups.Where(t => t is DSTWrapper).FirstOrDefault(),
-                    SystemTestItemGroups.Where(t => t is PointerTest).FirstOrDefault(),
-                    SystemTestItemGroups.Where(t => t is DiskReadVerify).FirstOrDefault(),
-                    SystemTestItemGroups.Where(t => t is IRQTest).FirstOrDefault(),
-                    SystemTestItemGroups.Where(t => t is WifiIRQTest).FirstOrDefault(),
-                    SystemTestItemGroups.Where(t => t is LongKeyboardTest).FirstOrDefault(),
-                    SystemTestItemGroups.Where(t => t is DragAndDropTest).FirstOrDefault(),
-                    SystemTestItemGroups.Where(t => t is WebcamTest).FirstOrDefault(),
-                    SystemTestItemGroups.Where(t => t is WifiROMTest).FirstOrDefault(),
-                    SystemTestItemGroups.Where(t => t is WirelessTest).FirstOrDefault(),
-                    SystemTestItemGroups.Where(t => t is ROMTest).FirstOrDefault(),
-                    SystemTestItemGroups.Where(t => t is WirelessStressTest).FirstOrDefault(),
-                    SystemTestItemGroups.Where(t => t is CPUStressComponentTest).FirstOrDefault(),
-                    SystemTestItemGroups.Where(t => t is BatteryLogicTest).FirstOrDefault()
+                    systemTestTools.Where(t => t is AudioToneTest).FirstOrDefault(),
+                    systemTestTools.Where(t => t is DisplayTest).FirstOrDefault(),
+                    systemTestTools.Where(t => t is DSTWrapper).FirstOrDefault(),
+                    systemTestTools.Where(t => t is PointerTest).FirstOrDefault(),
+                    systemTestTools.Where(t => t is DiskReadVerify).FirstOrDefault(),
+                    systemTestTools.Where(t => t is IRQTest).FirstOrDefault(),
+                    systemTestTools.Where(t => t is WifiIRQTest).FirstOrDefault(),
+                    systemTestTools.Where(t => t is LongKeyboardTest).FirstOrDefault(),
+                    systemTestTools.Where(t => t is DragAndDropTest).FirstOrDefault(),
+                    systemTestTools.Where(t => t is WebcamTest).FirstOrDefault(),
+                    systemTestTools.Where(t => t is WifiROMTest).FirstOrDefault(),
+                    systemTestTools.Where(t => t is WirelessTest).FirstOrDefault(),
+                    systemTestTools.Where(t => t is ROMTest).FirstOrDefault(),
+                    systemTestTools.Where(t => t is WirelessStressTest).FirstOrDefault(),
+                    systemTestTools.Where(t => t is CPUStressComponentTest).FirstOrDefault(),
+                    systemTestTools.Where(t => t is BatteryLogicTest).FirstOrDefault()
                 }
             });
 

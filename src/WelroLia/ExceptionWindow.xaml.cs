@@ -63,17 +63,17 @@ namespace WelroLia
 
         private static object OnCoerceScaleValue(DependencyObject o, object value)
         {
-            ExceptionWindow BotcWindow = o as ExceptionWindow;
-            if (BotcWindow != null)
-                return BotcWindow.OnCoerceScaleValue((double)value);
+            ExceptionWindow exceptionWindow = o as ExceptionWindow;
+            if (exceptionWindow != null)
+                return exceptionWindow.OnCoerceScaleValue((double)value);
             else return value;
         }
 
         private static void OnScaleValueChanged(DependencyObject o, DependencyPropertyChangedEventArgs e)
         {
-            ExceptionWindow BotcWindow = o as ExceptionWindow;
-            if (BotcWindow != null)
-                BotcWindow.OnScaleValueChanged((double)e.OldValue, (double)e.NewValue);
+            ExceptionWindow exceptionWindow = o as ExceptionWindow;
+            if (exceptionWindow != null)
+                exceptionWindow.OnScaleValueChanged((double)e.OldValue, (double)e.NewValue);
         }
 
         protected virtual double OnCoerceScaleValue(double value)

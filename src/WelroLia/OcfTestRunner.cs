@@ -317,67 +317,67 @@ namespace WelroLia
             // what its progress and result posts refer to by index and Id.
             if (OcfCommandLine.FastSystemTests)
             {
-                OcfTestRunner.InitializeTestsAsync(fastSystemTests);
+                OcfTestRunner.InitializeTests(fastSystemTests);
             }
 
             if (OcfCommandLine.BatteryTest)
             {
-                OcfTestRunner.InitializeTestsAsync(batteryTests);
+                OcfTestRunner.InitializeTests(batteryTests);
             }
 
             if (OcfCommandLine.ShortDst)
             {
-                OcfTestRunner.InitializeTestsAsync(dstTests);
+                OcfTestRunner.InitializeTests(dstTests);
             }
 
             if (OcfCommandLine.VideoMemoryFastCheckTest)
             {
-                OcfTestRunner.InitializeTestsAsync(videoMemoryFastCheckTests);
+                OcfTestRunner.InitializeTests(videoMemoryFastCheckTests);
             }
 
             if (OcfCommandLine.VideoExtendedMemoryCheckTest)
             {
-                OcfTestRunner.InitializeTestsAsync(videoExtendedMemoryCheckTests);
+                OcfTestRunner.InitializeTests(videoExtendedMemoryCheckTests);
             }
 
             if (OcfCommandLine.CpuStressComponentTest)
             {
-                OcfTestRunner.InitializeTestsAsync(cpuStressComponentTests);
+                OcfTestRunner.InitializeTests(cpuStressComponentTests);
             }
 
             if (OcfCommandLine.CpuStressComponentFastTest)
             {
-                OcfTestRunner.InitializeTestsAsync(cpuStressComponentFastTests);
+                OcfTestRunner.InitializeTests(cpuStressComponentFastTests);
             }
 
             if (OcfCommandLine.IrqWiredTest)
             {
-                OcfTestRunner.InitializeTestsAsync(irqWiredTests);
+                OcfTestRunner.InitializeTests(irqWiredTests);
             }
 
             if (OcfCommandLine.RomWiredTest)
             {
-                OcfTestRunner.InitializeTestsAsync(romWiredTests);
+                OcfTestRunner.InitializeTests(romWiredTests);
             }
 
             if (OcfCommandLine.IrqWifiTest)
             {
-                OcfTestRunner.InitializeTestsAsync(irqWifiTests);
+                OcfTestRunner.InitializeTests(irqWifiTests);
             }
 
             if (OcfCommandLine.RomWifiTest)
             {
-                OcfTestRunner.InitializeTestsAsync(romWifiTests);
+                OcfTestRunner.InitializeTests(romWifiTests);
             }
             
             if (OcfCommandLine.AcAdapterTest)
             {
-                OcfTestRunner.InitializeTestsAsync(acAdapterTests);
+                OcfTestRunner.InitializeTests(acAdapterTests);
             }
 
             if (OcfCommandLine.DiskReadVerifyTest)
             {
-                OcfTestRunner.InitializeTestsAsync(diskReadVerifyTests);
+                OcfTestRunner.InitializeTests(diskReadVerifyTests);
             }
 
             // Posted once, after every selected group has added its actions.
@@ -385,10 +385,11 @@ namespace WelroLia
         }
 
         /// <summary>
-        /// Synchronous despite the name. Each group's indices follow those of the groups before it,
-        /// so every action has its own index; LogStateDataError walks a group from its first one.
+        /// Registers one action per test. Each group's indices follow those of the groups before
+        /// it, so every action has its own index; LogStateDataError walks a group from its first
+        /// one.
         /// </summary>
-        private static void InitializeTestsAsync(IEnumerable<TestToRun> tests)
+        private static void InitializeTests(IEnumerable<TestToRun> tests)
         {
             int actionIdIndex = progressList.Count;
 
@@ -396,9 +397,9 @@ namespace WelroLia
             {
                 // Tool names are looked up by the mapped UI tag, such as "de-DE", not by the
                 // command-line language code.
-                string test_name = OcfTestRunner.GetToolName(OcfTestRunner.uiLanguageFromThread, test);
+                string testName = OcfTestRunner.GetToolName(OcfTestRunner.uiLanguageFromThread, test);
 
-                OcfTestRunner.stateDataHandler.AddAction(actionIdIndex, test_name, StateData_ActionType.Default, null);
+                OcfTestRunner.stateDataHandler.AddAction(actionIdIndex, testName, StateData_ActionType.Default, null);
                 progressList.Add(new ActionProgress { ActionIdIndex = actionIdIndex, Id = test.Id, ActionPercent = 0, PercentComplete = 0 });
                 actionIdIndex++;
             }
@@ -774,12 +775,12 @@ namespace WelroLia
                     continue;
                 }
 
-                StateData_ActionStatus action_status = StateData_ActionStatus.Completed;
+                StateData_ActionStatus actionStatus = StateData_ActionStatus.Completed;
                 int percent = 100;
 
                 if ( s.State == State.Running )
                 {
-                    action_status = StateData_ActionStatus.Running;
+                    actionStatus = StateData_ActionStatus.Running;
                     percent = GetFakeActionPercent(status);
                 }
 
@@ -791,7 +792,7 @@ namespace WelroLia
                 p.ActionPercent = percent;
                 p.PercentComplete = status.PercentComplete;
 
-                OcfTestRunner.stateDataHandler.PostUpdateActionStatus(p.ActionIdIndex, action_status, null, percent, status.PercentComplete);
+                OcfTestRunner.stateDataHandler.PostUpdateActionStatus(p.ActionIdIndex, actionStatus, null, percent, status.PercentComplete);
             }
         }
 
@@ -843,7 +844,7 @@ namespace WelroLia
         /// </summary>
         private static StateDataResult GetStateDataResult(ToolStatus toolStatus, IEnumerable<HistoryRecord> historyRecords )
         {
-            StateDataResult sdr = new StateDataResult
+            StateDataResult stateDataResult = new StateDataResult
             {
                 ToolName = toolStatus.Name,
                 Instances = new List<String>()
@@ -853,35 +854,35 @@ namespace WelroLia
             {
                 foreach (String instance in toolStatus.Instances)
                 {
-                    sdr.Instances.Add(instance);
+                    stateDataResult.Instances.Add(instance);
                 }
             }
 
             if (historyRecords == null)
             {
-                return sdr;
+                return stateDataResult;
             }
                  
             // If history holds several records with this Id, the first one wins.
             HistoryRecord r = historyRecords.FirstOrDefault(record => record.Id == toolStatus.Id);
             if (r == null)
             {
-                return sdr;
+                return stateDataResult;
             }
 
-            sdr.ToolName = r.ToolName;
-            sdr.Id = r.Id;
-            sdr.ToolVersion = r.ToolVersion;
-            sdr.Result = r.Result;
-            sdr.FormattedResult = r.FormattedResult;
-            sdr.ResultCode = r.ResultCode;
-            sdr.ResultType = r.ResultType;
-            sdr.ErrorCode = r.ErrorCode;
-            sdr.FailureId = r.FailureId;
+            stateDataResult.ToolName = r.ToolName;
+            stateDataResult.Id = r.Id;
+            stateDataResult.ToolVersion = r.ToolVersion;
+            stateDataResult.Result = r.Result;
+            stateDataResult.FormattedResult = r.FormattedResult;
+            stateDataResult.ResultCode = r.ResultCode;
+            stateDataResult.ResultType = r.ResultType;
+            stateDataResult.ErrorCode = r.ErrorCode;
+            stateDataResult.FailureId = r.FailureId;
 
-            ParseRecordMetadata(sdr, r.MetaData);
+            ParseRecordMetadata(stateDataResult, r.MetaData);
 
-            return sdr;
+            return stateDataResult;
         }
 
         
@@ -907,7 +908,7 @@ namespace WelroLia
             string metadataString = metadata.ToString(Formatting.None);
             if (metadataString == null)
             {
-                stateDataResult.MetaData = OcfTestRunner.GetDefaultMedata(metadataString);
+                stateDataResult.MetaData = OcfTestRunner.GetDefaultMetadata(metadataString);
                 return;
             }
 
@@ -919,7 +920,7 @@ namespace WelroLia
                     WinDSTMetaDataModel winDSTmetaDataResult = OcfTestRunner.FromJson<WinDSTMetaDataModel>(metadataString);
                     if (winDSTmetaDataResult == null)
                     {
-                        stateDataResult.MetaData = OcfTestRunner.GetDefaultMedata(metadataString);
+                        stateDataResult.MetaData = OcfTestRunner.GetDefaultMetadata(metadataString);
                         return;
                     }
 
@@ -948,7 +949,7 @@ namespace WelroLia
                 }
                 catch
                 {
-                    stateDataResult.MetaData = OcfTestRunner.GetDefaultMedata(metadataString);
+                    stateDataResult.MetaData = OcfTestRunner.GetDefaultMetadata(metadataString);
                 }
             }
 
@@ -960,7 +961,7 @@ namespace WelroLia
                     BatteryMetaDataModel batteryMetaDataResult = OcfTestRunner.FromJson<BatteryMetaDataModel>(metadataString);
                     if (batteryMetaDataResult == null)
                     {
-                        stateDataResult.MetaData = OcfTestRunner.GetDefaultMedata(metadataString);
+                        stateDataResult.MetaData = OcfTestRunner.GetDefaultMetadata(metadataString);
                         return;
                     }
                     BatteryData batteryData = new BatteryData
@@ -981,7 +982,7 @@ namespace WelroLia
                 }
                 catch
                 {
-                    stateDataResult.MetaData = OcfTestRunner.GetDefaultMedata(metadataString);
+                    stateDataResult.MetaData = OcfTestRunner.GetDefaultMetadata(metadataString);
                 }
             }
 
@@ -993,7 +994,7 @@ namespace WelroLia
                     CpuStressResultMetaDataModel cpuStressResultMetaDataModel = OcfTestRunner.FromJson<CpuStressResultMetaDataModel>(metadataString);
                     if (cpuStressResultMetaDataModel == null)
                     {
-                        stateDataResult.MetaData = OcfTestRunner.GetDefaultMedata(metadataString);
+                        stateDataResult.MetaData = OcfTestRunner.GetDefaultMetadata(metadataString);
                         return;
                     }
 
@@ -1008,7 +1009,7 @@ namespace WelroLia
                 }
                 catch
                 {
-                    stateDataResult.MetaData = OcfTestRunner.GetDefaultMedata(metadataString);
+                    stateDataResult.MetaData = OcfTestRunner.GetDefaultMetadata(metadataString);
                 }
             }
 
@@ -1019,7 +1020,7 @@ namespace WelroLia
                     CdmNetDiagMetadataModel cdmNetDiagMetaDataModel = OcfTestRunner.FromJson<CdmNetDiagMetadataModel>(metadataString);
                     if (cdmNetDiagMetaDataModel == null)
                     {
-                        stateDataResult.MetaData = OcfTestRunner.GetDefaultMedata(metadataString);
+                        stateDataResult.MetaData = OcfTestRunner.GetDefaultMetadata(metadataString);
                         return;
                     }
 
@@ -1034,7 +1035,7 @@ namespace WelroLia
                 }
                 catch
                 {
-                    stateDataResult.MetaData = OcfTestRunner.GetDefaultMedata(metadataString);
+                    stateDataResult.MetaData = OcfTestRunner.GetDefaultMetadata(metadataString);
                 }
             }
 
@@ -1045,7 +1046,7 @@ namespace WelroLia
                     DiskReadMetaDataModel diskReadMetaDataModel = OcfTestRunner.FromJson<DiskReadMetaDataModel>(metadataString);
                     if (diskReadMetaDataModel == null)
                     {
-                        stateDataResult.MetaData = OcfTestRunner.GetDefaultMedata(metadataString);
+                        stateDataResult.MetaData = OcfTestRunner.GetDefaultMetadata(metadataString);
                         return;
                     }
 
@@ -1061,7 +1062,7 @@ namespace WelroLia
                 }
                 catch
                 {
-                    stateDataResult.MetaData = OcfTestRunner.GetDefaultMedata(metadataString);
+                    stateDataResult.MetaData = OcfTestRunner.GetDefaultMetadata(metadataString);
                 }
             }
 
@@ -1073,7 +1074,7 @@ namespace WelroLia
 
                     if (cdmVideoDiagMetaDataModel == null)
                     {
-                        stateDataResult.MetaData = OcfTestRunner.GetDefaultMedata(metadataString);
+                        stateDataResult.MetaData = OcfTestRunner.GetDefaultMetadata(metadataString);
                         return;
                     }
 
@@ -1085,7 +1086,7 @@ namespace WelroLia
                 }
                 catch
                 {
-                    stateDataResult.MetaData = OcfTestRunner.GetDefaultMedata(metadataString);
+                    stateDataResult.MetaData = OcfTestRunner.GetDefaultMetadata(metadataString);
                 }
             }
 
@@ -1097,7 +1098,7 @@ namespace WelroLia
 
                     if (acPowerMetaDataModel == null)
                     {
-                        stateDataResult.MetaData = OcfTestRunner.GetDefaultMedata(metadataString);
+                        stateDataResult.MetaData = OcfTestRunner.GetDefaultMetadata(metadataString);
                         return;
                     }
 
@@ -1121,13 +1122,13 @@ namespace WelroLia
                 }
                 catch
                 {
-                    stateDataResult.MetaData = OcfTestRunner.GetDefaultMedata(metadataString);
+                    stateDataResult.MetaData = OcfTestRunner.GetDefaultMetadata(metadataString);
                 }
             }
 
             else  // we do not have a parse for this metadata, record it as is
             {
-                stateDataResult.MetaData = OcfTestRunner.GetDefaultMedata(metadataString);
+                stateDataResult.MetaData = OcfTestRunner.GetDefaultMetadata(metadataString);
             }
         }
 
@@ -1135,7 +1136,7 @@ namespace WelroLia
         /// Keeps at most 4000 characters and marks a cut with "...", so the longest result is 4003.
         /// A 5000-character payload becomes its first 4000 characters plus "...".
         /// </summary>
-        private static String GetDefaultMedata(String json)
+        private static String GetDefaultMetadata(String json)
         {
                 // Only state data the first 4000 characters
             string metaDataString = json.Length <= 4000 ? json : json.Substring(0, 4000) + "...";
@@ -1157,9 +1158,9 @@ namespace WelroLia
 
             foreach (TestToRun test in tests)
             {
-                string test_name = OcfTestRunner.GetToolName(OcfTestRunner.uiLanguageFromThread, test);
+                string testName = OcfTestRunner.GetToolName(OcfTestRunner.uiLanguageFromThread, test);
                 // Make sure there's a least one action to report the error with
-                OcfTestRunner.stateDataHandler.AddActionResult(actionIdIndex++, State.Cancelled.ToString(), test_name, StateData_ResultId.NotRun, null);
+                OcfTestRunner.stateDataHandler.AddActionResult(actionIdIndex++, State.Cancelled.ToString(), testName, StateData_ResultId.NotRun, null);
             }
 
             actionIdIndex = firstActionIdIndex;
@@ -1171,7 +1172,7 @@ namespace WelroLia
                     OcfTestRunner.stateDataHandler.PostVerboseActionResults(actionIdIndex, 99);
                 } else
                 {
-                    if(applicableTests != null && applicableTests.FirstOrDefault(tid => tid.Id.ToString().ToLower() == test.Id.ToString().ToLower()) == null )
+                    if(applicableTests != null && applicableTests.FirstOrDefault(applicableTest => applicableTest.Id.ToString().ToLower() == test.Id.ToString().ToLower()) == null )
                     {
                         OcfTestRunner.stateDataHandler.PostCondensedActionResults(actionIdIndex, StateData_StatusResult.Fail, GetLocalizedString("UnknownDiagnostics", "Unknown or non-applicable diagnostics."), 99);
                     }
@@ -1336,7 +1337,7 @@ namespace WelroLia
             foreach (var testToExecute in testsToExecute)
             {
                 // Ids match regardless of case, because both sides are lowercased.
-                if (validTestIds.FirstOrDefault(ttx => ttx.ToLower() == testToExecute.Id.ToString().ToLower()) != null)
+                if (validTestIds.FirstOrDefault(validTestId => validTestId.ToLower() == testToExecute.Id.ToString().ToLower()) != null)
                 {
                     yield return testToExecute;
                 }
@@ -1361,13 +1362,13 @@ namespace WelroLia
         /// </summary>
         private static string UILanguageFromThread()
         {
-            string cvtCultureName = CultureInfo.CurrentUICulture.Name.ToLower();
-            if (String.IsNullOrEmpty(cvtCultureName))
+            string cultureName = CultureInfo.CurrentUICulture.Name.ToLower();
+            if (String.IsNullOrEmpty(cultureName))
             {
                 // The invariant culture has an empty name.
                 return "en-US"; // Default
             }
-            switch(cvtCultureName.Substring(0, 2))
+            switch(cultureName.Substring(0, 2))
             {
                 case "ar":
                     return "ar-SA";
@@ -1382,7 +1383,7 @@ namespace WelroLia
                     return "es-ES";
                 case "pt":
                     // Only pt-BR gets the Brazilian tag; every other pt culture maps to pt-PT.
-                    if (cvtCultureName == "pt-br")
+                    if (cultureName == "pt-br")
                     {
                         return "pt-BR";
                     }
@@ -1444,7 +1445,7 @@ namespace WelroLia
                 case "zh":
                     // Only the exact name zh-TW gets zh-TW; zh-HK, zh-Hant and every other zh
                     // culture map to zh-CN.
-                    if (cvtCultureName == "zh-tw")
+                    if (cultureName == "zh-tw")
                     {
                         return "zh-TW";
                     }

@@ -23,7 +23,7 @@ namespace WelroLia
         const int PROJECT_SPRINT_DURATION_IN_DAYS = 14;             //<-- set up the sprint duration in days!
 
         public readonly Task LoadToolsTask;
-        private string desktopkey;
+        private string desktopValue;
         private readonly string currentProcessFileName;
         public static bool ToolsAreLoaded;
 
@@ -80,7 +80,7 @@ namespace WelroLia
 
             // The current desktop value is read before it is cancelled so Dispose can write it
             // back.
-            desktopkey = HpdiagsRegistry.GetDesktop();
+            desktopValue = HpdiagsRegistry.GetDesktop();
             HpdiagsRegistry.CancelDesktop();
 
             // Stored state is restored before the tools are loaded below.
@@ -295,7 +295,7 @@ namespace WelroLia
             // Restores the two registry changes made in the constructor; the desktop value read
             // there is written back unchanged.
             HpdiagsRegistry.CleanUpBrowserFeatureControlKey(currentProcessFileName);
-            HpdiagsRegistry.SetDesktop(desktopkey);
+            HpdiagsRegistry.SetDesktop(desktopValue);
         }
 
         #endregion

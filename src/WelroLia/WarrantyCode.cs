@@ -5,11 +5,11 @@ namespace WelroLia
 {
   internal class WarrantyCode
   {
-    public string GetWarrantyCodeParams(string failurId)
+    public string GetWarrantyCodeParams(string failureId)
     {
       string warrantyCodeParams = "Error: Invalid Failure ID";
 
-      if (IsValidFailureIdFormat(failurId))
+      if (IsValidFailureIdFormat(failureId))
       {
         warrantyCodeParams = "{failureId:xxxx-xxxx-xxxx-xxxx,productName:123ProductName,origin:CymeTors}";
       }

@@ -17,7 +17,7 @@ namespace SureCheck.WcfService
         /// Counts retries after the first try, so each service gets at most two tries: fail, wait 2
         /// s, fail, wait 2 s, give up.
         /// </summary>
-        private const int numberOfAttempts = 1;
+        private const int numberOfRetries = 1;
         private static ServiceHost frameworkHost;
         private static ServiceHost sessionsHost;
         private static ServiceHost uiHost;
@@ -91,7 +91,7 @@ namespace SureCheck.WcfService
                     // The wait also runs after the last failed try, so a failing service delays
                     // startup by about 4 seconds.
                     Task.Delay(2000).Wait();
-                    if (numberOfTries <= numberOfAttempts)
+                    if (numberOfTries <= numberOfRetries)
                         continue;
                     else
                         break;
@@ -114,7 +114,7 @@ namespace SureCheck.WcfService
                 {
                     uiHost?.Abort();
                     Task.Delay(2000).Wait();
-                    if (numberOfTries <= numberOfAttempts)
+                    if (numberOfTries <= numberOfRetries)
                         continue;
                     else
                         break;
@@ -137,7 +137,7 @@ namespace SureCheck.WcfService
                 {
                     sessionsHost?.Abort();
                     Task.Delay(2000).Wait();
-                    if (numberOfTries <= numberOfAttempts)
+                    if (numberOfTries <= numberOfRetries)
                         continue;
                     else
                         break;

@@ -52,8 +52,8 @@ namespace WelroLia.BatteryHealthMonitor
         /// </summary>
         private void DisableNotificationClick(object sender, RoutedEventArgs e)
         {
-            MonitorsService ms = new MonitorsService();
-            ms.SetTaskBatteryStatusTest(new SureCheck.Models.TaskData { Enabled = false });
+            MonitorsService monitorsService = new MonitorsService();
+            monitorsService.SetTaskBatteryStatusTest(new SureCheck.Models.TaskData { Enabled = false });
             this.Hide();
             this.Close();
         }
@@ -106,8 +106,8 @@ namespace WelroLia.BatteryHealthMonitor
         /// </summary>
         private void DisableNotificationClick(object sender, RoutedEventArgs e)
         {
-            MonitorsService ms = new MonitorsService();
-            ms.SetTaskBatteryStatusTest(new SureCheck.Models.TaskData { Enabled = false });
+            MonitorsService monitorsService = new MonitorsService();
+            monitorsService.SetTaskBatteryStatusTest(new SureCheck.Models.TaskData { Enabled = false });
             this.Hide();
             this.Close();
         }
@@ -165,8 +165,8 @@ namespace WelroLia.BatteryHealthMonitor
         /// </summary>
         private void DisableNotificationClick(object sender, RoutedEventArgs e)
         {
-            MonitorsService ms = new MonitorsService();
-            ms.SetTaskBatteryStatusTest(new SureCheck.Models.TaskData { Enabled = false });
+            MonitorsService monitorsService = new MonitorsService();
+            monitorsService.SetTaskBatteryStatusTest(new SureCheck.Models.TaskData { Enabled = false });
             this.Hide();
             this.Close();
         }
