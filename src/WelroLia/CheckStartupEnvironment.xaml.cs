@@ -20,7 +20,7 @@ namespace WelroLia
                 string exitButtonContent = localizer.GetLocalizedString("Exit"); ;
                 switch (typeOfCheck)
                 {
-                    case "systemSupportCheck":
+                    case StartupEnvironment.SystemSupportCheck:
                         this.DataContext = new
                         {
                             Title = localizer.GetLocalizedString("SystemSupportCheckTitle"),
@@ -28,7 +28,7 @@ namespace WelroLia
                             ButtonContent = exitButtonContent
                         };
                         break;
-                    case "ieCheck":
+                    case StartupEnvironment.IeCheck:
                         this.DataContext = new
                         {
                             Title = localizer.GetLocalizedString("ErrorMsg"),
@@ -38,7 +38,7 @@ namespace WelroLia
                         break;
                     // This case uses fixed English text; only the button label goes through the
                     // localizer.
-                    case "libUvTampered":
+                    case StartupEnvironment.LibUvTampered:
                         this.DataContext = new
                         {
                             Title = "PC Harwdare Diagnostics Windows",
