@@ -306,11 +306,7 @@ namespace SureCheck
 
       private static bool IsSigned(string executablePath)
       {
-        bool result = false;
-
-        result = WelroLia.Security.WinTrust.IsTrusted(executablePath);
-
-        return result;
+        return WelroLia.Security.WinTrust.IsTrusted(executablePath);
       }
 
       private static bool IsLaunchedFromInstallationFolder(string executablePath)

@@ -64,8 +64,7 @@ namespace ToolFrameworkPackage
 
             // Event log history loads first. Legacy JSON records are appended after it and are not
             // sorted here.
-            var logHistory = RecordLogger.GetRecordLogEvents();
-            records.AddRange(logHistory);
+            records.AddRange(RecordLogger.GetRecordLogEvents());
 
             var oldHistory = GetOldHistory();
             if (oldHistory != null)
@@ -349,9 +348,8 @@ namespace ToolFrameworkPackage
             {
                 // TypeNameHandling.Objects embeds $type names so the metadata can be restored to
                 // its concrete type.
-                var metaData = JObject.FromObject(result.MetaData,
+                record.MetaData = JObject.FromObject(result.MetaData,
                 new JsonSerializer { TypeNameHandling = TypeNameHandling.Objects, TypeNameAssemblyFormatHandling = TypeNameAssemblyFormatHandling.Simple });
-                record.MetaData = metaData;
                 record.MetaDataType = result.MetaData.GetType();
 
                 //// add fail-code record.

@@ -59,8 +59,7 @@ namespace ToolFrameworkPackage
             string query = "*[System/Provider[@Name='" + recordSource + "']]"; // Only messages from the record source
             query += "[System/EventID=" + 406.ToString() + "]"; // Only messages with the record event ID
 
-            var records = GetEventRecords(query);
-            foreach (var record in records)
+            foreach (var record in GetEventRecords(query))
             {
                 HistoryRecord2 hr = GetHistoryRecord(record);
                 if (hr != null)
@@ -95,11 +94,7 @@ namespace ToolFrameworkPackage
                     log.Information(recordNotificationSource, 408, "Removed metadata for event " + record.Id.ToString() + " while storing history record");
                 }
 
-                var message = new List<string>
-                {
-                    rawMessage
-                };
-                log.Information(recordSource, 406, message.ToArray());
+                log.Information(recordSource, 406, rawMessage);
             }
             catch (Exception e)
             {
@@ -186,9 +181,7 @@ namespace ToolFrameworkPackage
                 }
 
                 var json = eventRecord.Properties[0].Value as string;
-                HistoryRecord2 record = FromJson<HistoryRecord2>(json);
-
-                return record;
+                return FromJson<HistoryRecord2>(json);
             }
             catch (Exception e)
             {

@@ -17,7 +17,7 @@ namespace WelroLia
             // strings are fetched only when the window is about to show.
             Loaded += (sender, e) =>
             {
-                string exitButtonContent = localizer.GetLocalizedString("Exit"); ;
+                string exitButtonContent = localizer.GetLocalizedString("Exit");
                 switch (typeOfCheck)
                 {
                     case StartupEnvironment.SystemSupportCheck:
@@ -73,7 +73,7 @@ namespace WelroLia
         {
             Loaded += (sender, e) =>
             {
-                string exitButtonContent = localizer.GetLocalizedString("Exit"); ;
+                string exitButtonContent = localizer.GetLocalizedString("Exit");
 
                         this.DataContext = new
                         {
@@ -146,8 +146,7 @@ namespace WelroLia
             if (double.IsNaN(value))
                 return 1.0f;
 
-            value = Math.Max(0.1, value);
-            return value;
+            return Math.Max(0.1, value);
         }
 
         protected virtual void OnScaleValueChanged(double oldValue, double newValue)
@@ -190,7 +189,6 @@ namespace WelroLia
         /// </summary>
         private void CalculateScale()
         {
-            double screenHeight = SystemParameters.PrimaryScreenHeight;
             double screenWidth = SystemParameters.PrimaryScreenWidth;
             double scaleValue = 1;
 

@@ -82,8 +82,7 @@ namespace WelroLia
             // collapses to nothing or mirrors.
             if (double.IsNaN(value)) return 1.0;
 
-            value = Math.Max(0.1, value);
-            return value;
+            return Math.Max(0.1, value);
         }
 
         protected virtual void OnScaleValueChanged(double oldValue, double newValue)

@@ -700,36 +700,28 @@ namespace WelroLia
         {
             String actionResultCode = OcfTestRunner.GetActionResultCode(stateDataResult);
             StateData_ResultId resultID = OcfTestRunner.GetStateData_ResultId(toolStatus);
-            string cpuString = "-";
-
-            OcfTestRunner.stateDataHandler.AddActionResult(actionId, actionResultCode, cpuString, resultID, null);
+            OcfTestRunner.stateDataHandler.AddActionResult(actionId, actionResultCode, "-", resultID, null);
         }
 
         private static void AddActionResultNet(ToolStatus toolStatus, int actionId, StateDataResult stateDataResult)
         {
             String actionResultCode = OcfTestRunner.GetActionResultCode(stateDataResult);
             StateData_ResultId resultID = OcfTestRunner.GetStateData_ResultId(toolStatus);
-            string cpuString = "-";
-
-            OcfTestRunner.stateDataHandler.AddActionResult(actionId, actionResultCode, cpuString, resultID, null);
+            OcfTestRunner.stateDataHandler.AddActionResult(actionId, actionResultCode, "-", resultID, null);
         }
 
         private static void AddActionResultDiskRead(ToolStatus toolStatus, int actionId, StateDataResult stateDataResult)
         {
             String actionResultCode = OcfTestRunner.GetActionResultCode(stateDataResult);
             StateData_ResultId resultID = OcfTestRunner.GetStateData_ResultId(toolStatus);
-            string diskReadString = "-";
-
-            OcfTestRunner.stateDataHandler.AddActionResult(actionId, actionResultCode, diskReadString, resultID, null);
+            OcfTestRunner.stateDataHandler.AddActionResult(actionId, actionResultCode, "-", resultID, null);
         }
 
         private static void AddActionResultCdmVideoDiag(ToolStatus toolStatus, int actionId, StateDataResult stateDataResult)
         {
             String actionResultCode = OcfTestRunner.GetActionResultCode(stateDataResult);
             StateData_ResultId resultID = OcfTestRunner.GetStateData_ResultId(toolStatus);
-            string result = "-";
-
-            OcfTestRunner.stateDataHandler.AddActionResult(actionId, actionResultCode, result, resultID, null);
+            OcfTestRunner.stateDataHandler.AddActionResult(actionId, actionResultCode, "-", resultID, null);
         }
 
         /// <summary>
@@ -964,7 +956,7 @@ namespace WelroLia
                         stateDataResult.MetaData = OcfTestRunner.GetDefaultMetadata(metadataString);
                         return;
                     }
-                    BatteryData batteryData = new BatteryData
+                    stateDataResult.BatteryData = new BatteryData
                     {
                         TestName = batteryMetaDataResult.TestName,
                         DeviceCount = batteryMetaDataResult.DeviceCount,
@@ -977,8 +969,6 @@ namespace WelroLia
                         Third_TestresultString = batteryMetaDataResult.Third_TestresultString,
                         Third_Status = batteryMetaDataResult.Third_Status
                     };
-
-                    stateDataResult.BatteryData = batteryData;
                 }
                 catch
                 {
@@ -998,14 +988,12 @@ namespace WelroLia
                         return;
                     }
 
-                    CPUData cpuData = new CPUData
+                    stateDataResult.CPUData = new CPUData
                     {
                         TestName = cpuStressResultMetaDataModel.TestName,
                         IsCancelled = cpuStressResultMetaDataModel.IsCancelled,
                         ToolError = cpuStressResultMetaDataModel.ToolError,
                     };
-
-                    stateDataResult.CPUData = cpuData;
                 }
                 catch
                 {
@@ -1024,14 +1012,12 @@ namespace WelroLia
                         return;
                     }
 
-                    NetData netData = new NetData
+                    stateDataResult.NetData = new NetData
                     {
                         TestName = cdmNetDiagMetaDataModel.TestName,
                         IsCancelled = cdmNetDiagMetaDataModel.IsCancelled,
                         ToolError = cdmNetDiagMetaDataModel.ToolError,
                     };
-
-                    stateDataResult.NetData = netData;
                 }
                 catch
                 {
@@ -1050,15 +1036,13 @@ namespace WelroLia
                         return;
                     }
 
-                    DiskReadData diskReadData = new DiskReadData
+                    stateDataResult.DiskReadData = new DiskReadData
                     {
                         TestName = diskReadMetaDataModel.TestName,
                         IsCancelled = diskReadMetaDataModel.IsCancelled,
                         ToolError = diskReadMetaDataModel.ToolError,
                         DriveIndex = diskReadMetaDataModel.DriveIndex
                     };
-
-                    stateDataResult.DiskReadData = diskReadData;
                 }
                 catch
                 {
@@ -1138,9 +1122,8 @@ namespace WelroLia
         /// </summary>
         private static String GetDefaultMetadata(String json)
         {
-                // Only state data the first 4000 characters
-            string metaDataString = json.Length <= 4000 ? json : json.Substring(0, 4000) + "...";
-            return metaDataString;
+            // Only state data the first 4000 characters
+            return json.Length <= 4000 ? json : json.Substring(0, 4000) + "...";
         }
 
         /// <summary>
@@ -1307,8 +1290,7 @@ namespace WelroLia
         private static bool WaitForWebServerToBeReady()
         {
             // One request with no retry; any non-null session list counts as ready.
-            var sessions = SessionsClient.Get();
-            return sessions != null;
+            return SessionsClient.Get() != null;
         }
 
         /// <summary>

@@ -173,9 +173,7 @@ namespace WelroLia
 
 		static bool WaitForWebServerToBeReady()
 		{
-			var session = SessionsClient.Get();
-
-			return session != null;
+			return SessionsClient.Get() != null;
 		}
 
 		static bool TestsAreExecuting(string url)
@@ -224,8 +222,7 @@ namespace WelroLia
 
 		static IEnumerable<string> GetSupportedTestIds()
 		{
-			var supportedTestIds = FrameworkClient.GetSupportedTests();
-			return supportedTestIds;
+			return FrameworkClient.GetSupportedTests();
 		}
 	}
 }

@@ -72,9 +72,8 @@ namespace WelroLia
             Settings = Settings.Create(ToolFramework.Platform, ToolFramework.CSOSession);
             SetBrowserFeatureControl();
 
-            Process currentProcess = Process.GetCurrentProcess();
             // Raises the priority of the whole process, not of a single thread.
-            currentProcess.PriorityClass = ProcessPriorityClass.High;
+            Process.GetCurrentProcess().PriorityClass = ProcessPriorityClass.High;
 
             ToolFramework.ExceptionRaised.Subscribe(ToolFramework_ExceptionRaised);
 
@@ -145,9 +144,7 @@ namespace WelroLia
         /// </summary>
         public static bool VersionIsNotSupported()
         {
-            uint mode = GetBrowserEmulationMode();
-
-            return mode <= 10000;
+            return GetBrowserEmulationMode() <= 10000;
         }
 
         public static bool UserIsAdministrator()

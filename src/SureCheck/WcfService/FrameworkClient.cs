@@ -47,9 +47,7 @@ namespace SureCheck.WcfService
                 // ToUniversalTime treats a DateTime of Unspecified kind as local time before
                 // converting it.
                 string recordsJson = PipeProxy.GetHistory(startTimeString);
-                var records = FromJson<IEnumerable<HistoryRecord2>>(recordsJson);
-
-                return records;
+                return FromJson<IEnumerable<HistoryRecord2>>(recordsJson);
             }
             catch
             {  }

@@ -29,16 +29,14 @@ namespace SureCheckServer.Packets
         public IEnumerable<string> GetSupportedTests()
         {
             UserInterface.WaitForAllToolsToBeLoaded().Wait();
-            return service.GetSupportedTests(); ;
+            return service.GetSupportedTests();
         }
 
         public string GetHistory(string startTime)
         {
-            var response = service.GetHistory(startTime);
             // History goes back as a Newtonsoft JSON string with default settings, so the caller
             // deserializes it.
-            var json = AsJson(response);
-            return json;
+            return AsJson(service.GetHistory(startTime));
         }
 
         static string AsJson(object o) => JsonConvert.SerializeObject(o);

@@ -16,8 +16,7 @@ namespace SureCheckServer.Packets
         /// </summary>
         public UIService()
         {
-            IMainWindow w = SureCheck.App.window;
-            service = new PipeServerUI(w, SureCheck.App.userInterface);
+            service = new PipeServerUI(SureCheck.App.window, SureCheck.App.userInterface);
         }
 
         public void ShowUI()
