@@ -62,7 +62,7 @@ namespace WelroLia
             get
             {
                 // A null flag means discovery has not run. It is treated the same as false.
-                if (toolsAreLoaded.HasValue && toolsAreLoaded.Value) { return true; } else { return false; }
+                return toolsAreLoaded == true;
             }
         }
 
